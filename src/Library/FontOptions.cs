@@ -1,0 +1,15 @@
+namespace MisaRia.Games.Library {
+    using System;
+
+    /// <summary>
+    /// Enum for configuring Font in FontRepository.
+    /// </summary>
+    [Flags]
+    public enum FontOptions {
+        None = 0,
+        /// <summary>
+        /// A flag, so it can be combined with options added later.
+        /// </summary>
+        SetAsDefault = 0x0001
+    }
+}

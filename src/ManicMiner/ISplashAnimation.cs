@@ -1,0 +1,18 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+using MisaRia.Games.Library;
+
+namespace MisaRia.Games.ManicMiner
+{
+    /// <summary>
+    /// An animation that is played at the beginning of a game.
+    /// </summary>
+    interface ISplashAnimation : IScreenComponent
+    {
+        /// <summary>
+        /// At the end of its lifetime?
+        /// </summary>
+        bool Completed { get; }
+    }
+}
