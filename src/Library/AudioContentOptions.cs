@@ -4,6 +4,9 @@ namespace MisaRia.Games.Library {
     /// <summary>
     /// Enum for configuring AudioContent in SoundManager.
     /// </summary>
+    /// <remarks>
+    /// Used to tell <see cref="IAudioContent"/> to make use of repeat signposts (if available).
+    /// </remarks>
     [Flags]
     public enum AudioContentOptions {
         /// <summary>
@@ -17,7 +20,11 @@ namespace MisaRia.Games.Library {
         PauseOnLifeOver = 0x0010,
         StopOnLifeOver = 0x0020,
         /// <summary>
-        /// Values from 0x0040 to 0x0200 are unused.
+        /// Use the repeat signposts
+        /// </summary>
+        Segue = 0x0040,
+        /// <summary>
+        /// Values from 0x0080 to 0x0200 are unused.
         /// </summary>
         ResumeOnGameResumes = 0x0400
     }

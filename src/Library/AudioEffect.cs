@@ -2,7 +2,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 
 namespace MisaRia.Games.Library
 {
@@ -107,7 +106,12 @@ namespace MisaRia.Games.Library
             {
                 // The instance is created without looping, at the current volume and pitch, with a
                 // centred pan.
-                _instance = _soundEffect.Play(Volume, Pitch, NormalPan, DontLoop);
+                _instance = _soundEffect.CreateInstance();
+                _instance.Volume = Volume;
+                _instance.Pitch = Pitch;
+                _instance.Pan = NormalPan;
+                _instance.IsLooped = DontLoop;
+                _instance.Play();
             }
             else
             {

@@ -56,10 +56,44 @@ namespace MisaRia.Games.Library
                 _mode = GameManager.Mode;
                 for (int index = 0; index < count; index++)
                 {
-                    AudioContentOptions options = _audioContent[index].Options;
+                    IAudioContent audioContent = _audioContent[index];
+                    AudioContentOptions options = audioContent.Options;
                     switch (_mode)
                     {
+                        case GameMode.Pause:
+                            PauseOrStop(audioContent, options, AudioContentOptions.PauseOnGamePaused, AudioContentOptions.StopOnGamePaused);
+                            break;
+                        case GameMode.LevelComplete:
+                            PauseOrStop(audioContent, options, AudioContentOptions.PauseOnGameLevelCompleted, AudioContentOptions.StopOnGameLevelCompleted);
+                            break;
+                        case GameMode.LifeOver:
+                            PauseOrStop(audioContent, options, AudioContentOptions.PauseOnLifeOver, AudioContentOptions.StopOnLifeOver);
+                            break;
+                        case GameMode.Play:
+                            // Only what was paused can be resumed.
+                            if ((options & AudioContentOptions.ResumeOnGameResumes) != 0 && audioContent.IsPaused)
+                            {
+                                audioContent.Resume();
+                            }
+                            break;
                     }
+                }
+            }
+        }
+
+        private static void PauseOrStop(IAudioContent audioContent, AudioContentOptions options,
+                                        AudioContentOptions pause, AudioContentOptions stop)
+        {
+            // Only what is playing can be paused or stopped; stopping wins over pausing.
+            if (audioContent.IsPlaying)
+            {
+                if ((options & stop) != 0)
+                {
+                    audioContent.Stop();
+                }
+                else if ((options & pause) != 0)
+                {
+                    audioContent.Pause();
                 }
             }
         }

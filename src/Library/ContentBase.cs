@@ -1,20 +1,28 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 
 namespace MisaRia.Games.Library
 {
     /// <summary>
-    /// Base for loadable content; holds the game and asset name, and reaches the content manager
-    /// through the game each time.
+    /// Base for loadable content; holds the game, the asset name and a content manager of its own.
     /// </summary>
-    public abstract class ContentBase : IContent
+    public abstract partial class ContentBase : IContent
     {
         private string _assetName;
         private Microsoft.Xna.Framework.Game _game;
+        private readonly ContentManager _contentManager;
 
         protected ContentBase(Microsoft.Xna.Framework.Game game, string assetName)
         {
             _game = game;
             _assetName = assetName;
+
+            var gameComponent = new GameComponent( game );
+            // Each instance gets its own content manager rooted at the game's content directory, so
+            // assets it loads are not shared with game.Content.
+            var contentManager = new ContentManager( gameComponent.Game.Services, game.Content.RootDirectory );
+
+            _contentManager = contentManager;
         }
 
         public string AssetName
@@ -24,7 +32,7 @@ namespace MisaRia.Games.Library
 
         public ContentManager ContentManager
         {
-            get { return _game.Content; }
+            get { return _contentManager; }
         }
 
         public Microsoft.Xna.Framework.Game Game

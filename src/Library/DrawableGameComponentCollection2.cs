@@ -17,11 +17,11 @@ namespace MisaRia.Games.Library
         private int _capacity;
         private DrawableGameComponent2 _component;
 
-        public event EventHandler DrawOrderChanged;
-        public event EventHandler VisibleChanged;
+        public event EventHandler<EventArgs> DrawOrderChanged;
+        public event EventHandler<EventArgs> VisibleChanged;
 
-        public event EventHandler UpdateOrderChanged;
-        public event EventHandler EnabledChanged;
+        public event EventHandler<EventArgs> UpdateOrderChanged;
+        public event EventHandler<EventArgs> EnabledChanged;
 
         public DrawableGameComponentCollection2(Game game)
             : this(game, DefaultCapacity)

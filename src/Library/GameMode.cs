@@ -15,6 +15,16 @@ namespace MisaRia.Games.Library {
         LifeOver = 0x0020,
         LevelComplete = 0x0040,
         Pause = 0x0080,
-        GameOver = 0x0100
+        GameOver = 0x0100,
+        /// <summary>
+        /// Masks of the modes above, tested as bit flags.
+        /// </summary>
+        PlayScreen = Attract | Preview | Play | LifeOver | LevelComplete | Pause | GameOver,
+        CavernLoop = Preview | Play | LifeOver | LevelComplete | Pause,
+        CavernLoopX = Play | Pause,
+        CavernLoopOver = Preview | Pause,
+        LivesVisable = Play | LifeOver | LevelComplete | Pause,
+        PlayLoop = Play | LifeOver | LevelComplete | Pause,
+        Manipulation = Play
     }
 }

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Storage;
 
 namespace MisaRia.Games.Library
 {
@@ -36,6 +35,10 @@ namespace MisaRia.Games.Library
         /// Clears the background.
         /// </summary>
         void ClearBackground();
+        /// <summary>
+        /// Clears the regions of the render target to the color.
+        /// </summary>
+        void Clear(Color color, Rectangle[] regions);
         /// <summary>
         /// Clears the border.
         /// </summary>

@@ -9,17 +9,14 @@ namespace MisaRia.Games.Library
     /// </summary>
     public abstract class ScreenBase : DrawableGameComponentCollection2, IScreen
     {
-        private const float ClearDepth = 0.0f;
-        private const int ClearStencil = 0;
-        private const int TextureLevelCount = 0;
         private const int SamplerStateIndex = 0;
-        private const int RenderTargetIndex = 0;
         private const float LayerDepth = 0.0f;
 
         private IGameManager _gameManager;
         private IScreenManager _manager;
         private RenderTarget2D _renderTarget;
         private Texture2D _backBuffer;
+        private Texture2D _pixel;
         private SpriteBatch _spriteBatch;
         private Rectangle[] _backgroundRegions;
         private Color _backgroundColor;
@@ -45,11 +42,17 @@ namespace MisaRia.Games.Library
                 GraphicsDevice,
                 _manager.BlocksWidth,
                 _manager.BlockMaxY - _manager.BlockMinY,
-                TextureLevelCount,
+                false,
                 SurfaceFormat.Color,
+                DepthFormat.None,
+                0,
                 RenderTargetUsage.DiscardContents
                 );
             AssertHelper.AssertNotNull(_renderTarget, "_renderTarget");
+
+            // A white pixel, stretched and tinted over each region that Clear(color, regions) clears.
+            _pixel = new Texture2D(GraphicsDevice, 1, 1);
+            _pixel.SetData(new[] { Color.White });
 
             // Only the blocks rectangle is cleared each frame, so the area outside it stays
             // untouched.
@@ -71,7 +74,7 @@ namespace MisaRia.Games.Library
         public override void BeginDraw(GameTime gameTime)
         {
             // The target is set before the batch begins, so every child draws off-screen.
-            GraphicsDevice.SetRenderTarget(RenderTargetIndex, _renderTarget);
+            GraphicsDevice.SetRenderTarget(_renderTarget);
             BeginSpriteBatch();
             ClearBackground();
         }
@@ -79,9 +82,8 @@ namespace MisaRia.Games.Library
         private void BeginSpriteBatch()
         {
             SpriteBatch.Begin(
-                SpriteBlendMode.AlphaBlend,
                 SpriteSortMode.Deferred,
-                SaveStateMode.None);
+                BlendState.NonPremultiplied);
             SetGraphicsDeviceStates();
         }
 
@@ -89,10 +91,10 @@ namespace MisaRia.Games.Library
         {
             EndSpriteBatch();
             // The batch must end before the target is detached, or pending sprites would miss it.
-            GraphicsDevice.SetRenderTarget(RenderTargetIndex, null);
-            // The texture is taken after the target is detached, since it cannot be read while
+            GraphicsDevice.SetRenderTarget(null);
+            // The target is read as a texture once it is detached, since it cannot be read while
             // bound.
-            _backBuffer = _renderTarget.GetTexture();
+            _backBuffer = _renderTarget;
             BeginSpriteBatch();
             // The device is cleared with the border colour, then the buffer is drawn over it, so
             // the border shows wherever the rotated or zoomed image does not cover.
@@ -165,8 +167,16 @@ namespace MisaRia.Games.Library
 
         public virtual void ClearBackground()
         {
-            GraphicsDevice.Clear(ClearOptions.Target, _backgroundColor, ClearDepth,
-                                 ClearStencil, _backgroundRegions);
+            Clear(_backgroundColor, _backgroundRegions);
+        }
+
+        public void Clear(Color color, Rectangle[] regions)
+        {
+            // Only the regions are cleared: the batch, already begun, paints each one over.
+            foreach (Rectangle region in regions)
+            {
+                SpriteBatch.Draw(_pixel, region, color);
+            }
         }
 
         public virtual void ClearBorder()

@@ -64,4 +64,11 @@ namespace MisaRia.Games.Library
         /// </summary>
         float Pitch { get; set; }
     }
+
+    /// <summary>
+    /// Music, played through the media player.
+    /// </summary>
+    public interface IMusic : IAudioContent
+    {
+    }
 }

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
@@ -42,14 +41,14 @@ namespace MisaRia.Games.Library
 
             for (int i = 0; i < count; i++)
             {
-                ISprite sprite1 = this[i];
+                ISprite sprite1 = (ISprite)this[i];
                 if (!sprite1.Enabled) continue;
 
                 // Starting at i + 1 tests each unordered pair once. Both sprites then get Hit,
                 // first sprite1 and then sprite2.
                 for (int j = i + 1; j < count; j++)
                 {
-                    ISprite sprite2 = this[j];
+                    ISprite sprite2 = (ISprite)this[j];
                     if (!sprite2.Enabled) continue;
 
                     if (sprite1.CollidesWith(sprite2))

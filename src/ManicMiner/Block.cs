@@ -14,7 +14,7 @@ namespace MisaRia.Games.ManicMiner
 
         public override CavernBlockAttributes Attributes
         {
-            get { return CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.Wall; }
+            get { return CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.BlocksWilly; }
         }
     }
 
@@ -167,7 +167,7 @@ namespace MisaRia.Games.ManicMiner
 
         public override CavernBlockAttributes Attributes
         {
-            get { return _state == InternalState.Moved ? CavernBlockAttributes.DoesNotSupportWilly : CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.Wall; }
+            get { return _state == InternalState.Moved ? CavernBlockAttributes.DoesNotSupportWilly : CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.BlocksWilly; }
         }
 
         public void Move()
@@ -329,7 +329,7 @@ namespace MisaRia.Games.ManicMiner
 
         public override CavernBlockAttributes Attributes
         {
-            get { return CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.Nasty; }
+            get { return CavernBlockAttributes.SupportsWilly | CavernBlockAttributes.KillsWilly; }
         }
     }
 

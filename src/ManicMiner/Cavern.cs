@@ -46,9 +46,6 @@ namespace MisaRia.Games.ManicMiner
         private const char MovableBrickBlockUpChar      = 'X';
         private const char MovableBrickBlockDownChar    = 'Y';
 
-        private const float ClearDepth = 0.0f;
-        private const int ClearStencil = 0;
-
         Rectangle[] _cavernRegions;
         Rectangle[] _nonCavernRegions;
 
@@ -165,8 +162,8 @@ namespace MisaRia.Games.ManicMiner
         {
             // The cavern area and the strip below it are cleared separately, each in its own
             // colour.
-            _screen.GraphicsDevice.Clear(ClearOptions.Target, _backgroundColor, Cavern.ClearDepth, Cavern.ClearStencil, _cavernRegions);
-            _screen.GraphicsDevice.Clear(ClearOptions.Target, Color.Black,      Cavern.ClearDepth, Cavern.ClearStencil, _nonCavernRegions);
+            _screen.Clear(_backgroundColor, _cavernRegions);
+            _screen.Clear(Color.Black,      _nonCavernRegions);
         }
 
         private void ComputeRegions()

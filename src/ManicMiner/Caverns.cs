@@ -1,7 +1,6 @@
 namespace MisaRia.Games.ManicMiner
 {
     using MisaRia.Games.Library;
-    using Microsoft.Xna.Framework.Storage;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -18,7 +17,7 @@ namespace MisaRia.Games.ManicMiner
 
         private static FileStream OpenTitleFile(string filename)
         {
-            filename = Path.Combine(StorageContainer.TitleLocation, filename);
+            filename = Path.Combine(AppContext.BaseDirectory, filename);
             AssertHelper.Assert(File.Exists(filename));
             return File.Open(filename, FileMode.Open, FileAccess.Read);
         }
@@ -77,6 +76,10 @@ namespace MisaRia.Games.ManicMiner
                 else if (typename.EndsWith(".MinerWillyMeetsTheKongBeast"))
                 {
                     cavern = new MinerWillyMeetsTheKongBeast(screen, index, node);
+                }
+                else if (typename.EndsWith(".ReturnOfTheAlienKongBeast"))
+                {
+                    cavern = new ReturnOfTheAlienKongBeast(screen, index, node);
                 }
                 else if (typename.EndsWith(".SolarPowerGenerator"))
                 {

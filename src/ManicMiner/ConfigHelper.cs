@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Xml;
 using MisaRia.Games.Library;
-using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework;
 namespace MisaRia.Games.ManicMiner {
   /// <summary>
   /// Helper methods to unpick the XML.
@@ -131,7 +131,8 @@ namespace MisaRia.Games.ManicMiner {
         Byte value;
         // Each part must fit 0 to 255; a failed parse leaves that byte at zero once the assert is
         // past.
-        AssertHelper.Assert(TryParseByte(subStrings[index], out value));
+        Boolean parsed = TryParseByte(subStrings[index], out value);
+        AssertHelper.Assert(parsed);
         bytes[index] = value;
       }
       color = new Color(bytes[0], bytes[1], bytes[2]);

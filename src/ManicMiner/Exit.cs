@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -44,9 +43,20 @@ namespace MisaRia.Games.ManicMiner
                 // cavern is told only when the exit is enabled.
                 if (base.Enabled = value)
                 {
-                    this.Cavern.OnExitEnabled();
+                    OnEnabled();
                 }
             }
+        }
+
+        public void OnEnabled()
+        {
+            this.Cavern.OnExitEnabled();
+        }
+
+        public void OnEnter()
+        {
+            // Willy has entered the open exit: the cavern is complete.
+            Screen.GameManager.LevelComplete();
         }
 
         public override void Update(GameTime gameTime)

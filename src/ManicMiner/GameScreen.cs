@@ -131,7 +131,15 @@ namespace MisaRia.Games.ManicMiner
 
         public override void ClearBackground()
         {
-            base.ClearBackground();
+            // The cavern clears to its own background colour wherever it is shown.
+            if (IsGameMode(GameMode.CavernLoop))
+            {
+                _caverns[_level].ClearBackground();
+            }
+            else
+            {
+                base.ClearBackground();
+            }
         }
 
         #endregion
@@ -291,6 +299,11 @@ namespace MisaRia.Games.ManicMiner
 
         public void LifeOver()
         {
+            // A life ends once: further hits in the same frame find play already over.
+            if (_mode != GameMode.Play)
+            {
+                return;
+            }
             // Lose returns the lives remaining; zero ends the game instead of replaying the
             // cavern.
             if (_lives.Lose() == 0)
@@ -580,7 +593,7 @@ namespace MisaRia.Games.ManicMiner
                 // Draw translucent over the animated background
                 Color color = Color.LightGray;
                 // Alpha 92 of 255, roughly 36 percent opaque.
-                _cavernOverlay.Color = new Color(color.R, color.G, color.B, 128 - 36);
+                _cavernOverlay.Color = new Color(color.R, color.G, color.B, (byte)(128 - 36));
             }
             else if (SetVisibleAndEnabled(_cavernOverlay, IsGameMode(GameMode.LifeOver)))
             {

@@ -13,6 +13,5 @@ namespace MisaRia.Games.ManicMiner
         new bool Enabled { get; set; }
         void OnEnabled();
         void OnEnter();
-        void OnExit();
     }
 }

@@ -140,7 +140,14 @@ namespace MisaRia.Games.ManicMiner
         /// <summary>
         /// Down.
         /// </summary>
-        Down = 0x10
+        Down = 0x10,
+        /// <summary>
+        /// Masks of the directions above.
+        /// </summary>
+        All = None | Left | Right | Up | Down,
+        UpDownLeftRight = Up | Down | Left | Right,
+        Horizontal = Left | Right,
+        Vertical = Up | Down
     }
     /// <summary>
     /// Each speed is a single bit, doubling from VerySlow (0x01) to VeryFast (0x10).

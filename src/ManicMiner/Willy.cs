@@ -361,7 +361,7 @@ namespace MisaRia.Games.ManicMiner {
                 }
             } else if (exit != null) {
                 // Exits can only open right after Willy hits to move on
-                _gameManager.LevelComplete();
+                exit.OnEnter();
             }
         }
 
@@ -833,7 +833,7 @@ namespace MisaRia.Games.ManicMiner {
         private void UpdateWalkOnConveyor(IFrameManager frameManager, CavernBlockAttributes blockAttributes) {
             Direction direction = Direction.None;
 
-            AssertHelper.AssertAnyBitSet((int) blockAttributes, ((int) CavernBlockAttributes.Conveyor));
+            AssertHelper.AssertAnyBitSet((int) blockAttributes, ((int) CavernBlockAttributes.MovesWilly));
 
             // Determine Willy's intent weighted by the conveyor direction.
             // Check for conveyor direction.

@@ -1,0 +1,8 @@
+using MisaRia.Games.Library;
+
+namespace MisaRia.Games.ManicMiner
+{
+    interface IAttractBackground : IScreenComponent
+    {
+    }
+}

@@ -1,0 +1,280 @@
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using MisaRia.Games.Library;
+using Xunit;
+
+namespace MisaRia.Games.ManicMiner.Tests
+{
+    /// <summary>Play, steered through the stand-in pad as a player would.</summary>
+    [Collection("Game")]
+    public class PlayTests
+    {
+        private const int Block = 16;
+        private readonly GameHarness _game;
+
+        public PlayTests()
+        {
+            _game = GameHarness.Shared;
+        }
+
+        private Vector2 WillyAt => _game.Do(() => _game.Willy.Position);
+
+        private void Walk(Buttons direction, int frames)
+        {
+            _game.Hold(direction, true);
+            _game.Frames(frames);
+            _game.Hold(direction, false);
+        }
+
+        [Fact]
+        public void WillyWalksUntilABrickWallStopsHim()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            Assert.Equal(new Vector2(2 * Block, 13 * Block), WillyAt);
+
+            Walk(Buttons.DPadRight, 100);
+
+            // The brick wall stands in column 9; Willy is two blocks wide.
+            Assert.Equal(new Vector2(7 * Block, 13 * Block), WillyAt);
+            Walk(Buttons.DPadLeft, 20);
+            Assert.True(WillyAt.X < 7 * Block);
+        }
+
+        [Fact]
+        public void WillyJumpsUpAndACeilingStopsTheJump()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            Assert.Equal(13 * Block - 40, HighestInAJump());
+
+            // Bricks in row 11 over columns 4 and 5.
+            _game.Place(4, 13);
+            Assert.Equal(12 * Block, HighestInAJump());
+            Assert.Equal(GameMode.Play, _game.Mode);
+        }
+
+        private float HighestInAJump()
+        {
+            _game.Hold(Buttons.A, true);
+            float highest = float.MaxValue;
+            for (int frame = 0; frame < 40; frame++)
+                highest = System.Math.Min(highest, _game.Do(() => _game.Willy.Y));
+            _game.Hold(Buttons.A, false);
+            _game.Frames(30);
+            Assert.Equal(13 * Block, _game.Do(() => _game.Willy.Y));
+            return highest;
+        }
+
+        [Theory]
+        [InlineData(false, GameMode.LifeOver)]
+        [InlineData(true, GameMode.Play)]
+        public void AHighFallKillsOnlyInLegendary(bool casual, GameMode after)
+        {
+            _game.StartGame(casual ? Difficulty.Casual : Difficulty.Legendary, 0);
+            _game.Place(2, 2);
+
+            Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 120));
+            _game.Frames(3);
+            Assert.Equal(after, _game.Mode);
+        }
+
+        [Fact]
+        public void AConveyorCarriesWillyUntilTheWall()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Place(12, 13);
+
+            _game.Frames(60);
+
+            Assert.Equal(new Vector2(10 * Block, 13 * Block), WillyAt);
+        }
+
+        [Fact]
+        public void ACrumblingFloorGivesWayAfterEightStands()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Place(18, 10);
+
+            _game.Frames(14);
+            Assert.Equal(10 * Block, _game.Do(() => _game.Willy.Y));
+            Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 60));
+            Assert.Equal(GameMode.Play, _game.Mode);
+        }
+
+        [Fact]
+        public void NastiesKillInLegendaryAndTwoAtOnceCostOneLife()
+        {
+            _game.StartGame(Difficulty.Casual, 0);
+            _game.Place(20, 13);
+            _game.Frames(10);
+            Assert.Equal(GameMode.Play, _game.Mode);
+
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Place(20, 13);
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 10));
+            Assert.Equal(2, _game.Lives);
+        }
+
+        [Fact]
+        public void EnterTogglesFreeMovement()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Press(Keys.Enter);
+
+            Walk(Buttons.DPadUp, 6);
+            Assert.True(_game.Do(() => _game.Willy.Y) < 12 * Block);
+            _game.Frames(10);
+            Assert.True(_game.Do(() => _game.Willy.Y) < 12 * Block);
+
+            _game.Press(Keys.Enter);
+            Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 60));
+        }
+
+        [Fact]
+        public void KeysScoreAndTheLastOpensTheExitWhichCompletesTheCavern()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            IExit exit = _game.Do(() => _game.Cavern.Exit);
+
+            _game.Place(12, 10);
+            _game.Frames(2);
+            Assert.Equal(100, _game.Score);
+            Assert.False(_game.Do(() => exit.Enabled));
+
+            _game.Place(24, 10);
+            _game.Frames(2);
+            Assert.Equal(200, _game.Score);
+            Assert.True(_game.Do(() => exit.Enabled));
+
+            _game.Place(29, 13);
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LevelComplete, 4));
+            int air = _game.Air;
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 100));
+            Assert.Equal(1, _game.Do(() => _game.Screen.Level));
+            Assert.True(_game.Score >= 200 + air / 50 * 9);
+        }
+
+        [Fact]
+        public void GuardiansMoveAndKillInLegendaryOrBuzzAndDrainAirInCasual()
+        {
+            _game.StartGame(Difficulty.Casual, 0);
+            IGuardian walker = _game.Do(() => (IGuardian)_game.Cavern.Sprites[0]);
+            Vector2 from = _game.Do(() => walker.Position);
+            _game.Frames(20);
+            Assert.NotEqual(from, _game.Do(() => walker.Position));
+
+            IAudioEffect buzz = _game.Do(() => _game.Content.GetContent<IAudioEffect>("AudioEffects/Buzz"));
+            int air = _game.Air;
+            _game.Do(() => _game.Willy.Position = walker.Position);
+            _game.Frames(1);
+            Assert.True(_game.Do(() => buzz.IsPlaying));
+            Assert.True(air - _game.Air >= 16);
+            Assert.Equal(GameMode.Play, _game.Mode);
+
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Do(() => _game.Willy.Position = walker.Position);
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 3));
+        }
+
+        [Fact]
+        public void AirRunsDownAndItsEndEndsALife()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            int air = _game.Air;
+            _game.Frames(10);
+            Assert.InRange(air - _game.Air, 8, 12);
+
+            _game.Do(() => _game.Component<IAir>().Deplete(_game.Air - 5));
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 10));
+        }
+
+        [Fact]
+        public void ALostLifeFlashesAndRestartsTheCavernAndTheLastEndsTheGame()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            for (int life = 3; life > 1; life--)
+            {
+                _game.Place(20, 13);
+                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 10));
+                Assert.Equal(life - 1, _game.Lives);
+                Assert.Equal(Color.White, _game.Pixel(20, 4));
+                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 20));
+                Assert.Equal(new Vector2(2 * Block, 13 * Block), WillyAt);
+            }
+
+            _game.Place(20, 13);
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.GameOver, 10));
+            Assert.True(_game.Do(() => _game.Component<IGameOverAnimation>().Visible));
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 200));
+        }
+
+        [Fact]
+        public void TenThousandPointsGiveALifeAndTheHighScoreFollows()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Do(() => _game.Screen.IncrementScore(9950));
+            Assert.Equal(3, _game.Lives);
+
+            _game.Place(12, 10);
+            _game.Frames(2);
+
+            Assert.Equal(4, _game.Lives);
+            Assert.Equal(10050, _game.Score);
+            Assert.True(_game.Do(() => _game.Component<HighScore>().Current) >= 10050);
+        }
+
+        [Fact]
+        public void PauseStopsTimeAndMusicAndAResumeKeyRestartsThem()
+        {
+            _game.StartGame(Difficulty.Legendary, 0);
+            IMusic music = _game.Do(() => _game.Content.GetContent<IMusic>("Music/InTheHallOfTheMountainKing"));
+
+            _game.Press(Keys.P);
+            Assert.Equal(GameMode.Pause, _game.Mode);
+            Assert.Equal("--  Paused  --", _game.Do(() => _game.Component<ICaption>().Text));
+            double runTime = _game.Do(() => _game.FrameManager.RunTime);
+            int air = _game.Air;
+            _game.Frames(10);
+            Assert.Equal(runTime, _game.Do(() => _game.FrameManager.RunTime));
+            Assert.Equal(air, _game.Air);
+            Assert.True(_game.Do(() => music.IsPaused));
+
+            _game.Press(Keys.Space);
+            Assert.Equal(GameMode.Play, _game.Mode);
+            Assert.False(_game.Do(() => music.IsPaused));
+            Assert.True(_game.Do(() => _game.FrameManager.RunTime) > runTime);
+
+            _game.Press(Buttons.Start);
+            Assert.Equal(GameMode.Pause, _game.Mode);
+            _game.Press(Buttons.Back);
+            Assert.Equal(GameMode.Attract, _game.Mode);
+        }
+
+        [Fact]
+        public void ArrowsTurnAndZoomTheViewOutsidePlayAndZoomedPlayFollowsWilly()
+        {
+            _game.ToAttract();
+            IScreenManager view = _game.ScreenManager;
+            _game.Press(Keys.Right);
+            Assert.Equal(Rotation.NinetyDegrees, _game.Do(() => view.EffectiveRotation));
+            Assert.True(_game.Until(() => view.CurrentRotation == 90, 30));
+            _game.Press(Keys.Left);
+            Assert.True(_game.Until(() => view.CurrentRotation == 0, 30));
+            _game.Press(Keys.Up);
+            Assert.True(_game.Until(() => view.CurrentZoom == 1f, 30));
+
+            _game.StartGame(Difficulty.Legendary, 0);
+            _game.Press(Keys.Right);
+            _game.Press(Keys.Down);
+            Assert.Equal(Rotation.ZeroDegrees, _game.Do(() => view.EffectiveRotation));
+            Assert.Equal(1f, _game.Do(() => view.CurrentZoom));
+            Assert.Equal(_game.Do(() => _game.Willy.Focus), _game.Do(() => view.Focus));
+            Assert.NotEqual(_game.Do(() => view.BlocksCenter), _game.Do(() => view.Focus));
+
+            _game.ToAttract();
+            _game.Press(Keys.Down);
+            Assert.True(_game.Until(() => view.CurrentZoom == view.DefaultZoom, 30));
+            Assert.Equal(_game.Do(() => view.BlocksCenter), _game.Do(() => view.Focus));
+        }
+    }
+}
