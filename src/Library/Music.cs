@@ -72,11 +72,11 @@ namespace MisaRia.Games.Library
 
         public override void Stop()
         {
-            // Stopping clears the tracked song; a paused song is left untouched by this check.
+            // The stopped song stays the tracked one, as it stays the media player's active song,
+            // so the game's music can play again; a paused song is left untouched by this check.
             if (IsPlaying || IsStopped)
             {
                 MediaPlayer.Stop();
-                _nowPlaying = null;
             }
         }
 

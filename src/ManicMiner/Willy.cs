@@ -419,7 +419,7 @@ namespace MisaRia.Games.ManicMiner {
         /// </summary>
         private int JumpIndex {
             get { return _jumpIndex; }
-            set { _jumpIndex = value; }
+            set { PlayJumpAudioEffect(value); _jumpIndex = value; }
         }
 
         /// <summary>
