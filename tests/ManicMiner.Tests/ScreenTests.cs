@@ -50,7 +50,11 @@ namespace MisaRia.Games.ManicMiner.Tests
 
             Assert.True(_game.Until(() => _game.Screen.Level == 1, 110));
             Assert.Equal(Color.Red, _game.BorderPixel());
+            // After the last cavern, attract again.
+            _game.Do(() => _game.Screen.Level = 6);
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 110));
 
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Preview, 120));
             _game.Press(Keys.Space);
             Assert.Equal(GameMode.Attract, _game.Mode);
         }
