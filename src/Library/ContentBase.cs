@@ -6,7 +6,7 @@ namespace MisaRia.Games.Library
     /// <summary>
     /// Base for loadable content; holds the game, the asset name and a content manager of its own.
     /// </summary>
-    public abstract partial class ContentBase : IContent
+    public abstract class ContentBase : IContent
     {
         private string _assetName;
         private Microsoft.Xna.Framework.Game _game;
