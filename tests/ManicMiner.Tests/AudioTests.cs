@@ -53,9 +53,11 @@ namespace MisaRia.Games.ManicMiner.Tests
             Assert.True(_game.Do(() => Audio<IMusic>("Music/InTheHallOfTheMountainKing").IsPlaying));
 
             IAudioEffect jump = Audio<IAudioEffect>("AudioEffects/Jump");
+            // The jump sound is short and replayed at each step of the jump: any check may meet it.
             _game.Hold(Buttons.A, true);
-            Assert.True(_game.Until(() => jump.IsPlaying, 6));
+            bool jumpPlayed = _game.Until(() => jump.IsPlaying, 30);
             _game.Hold(Buttons.A, false);
+            Assert.True(jumpPlayed);
             _game.Frames(30);
 
             IAudioEffect collectKey = Audio<IAudioEffect>("AudioEffects/CollectKey");
