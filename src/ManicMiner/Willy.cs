@@ -36,6 +36,10 @@ namespace MisaRia.Games.ManicMiner {
         /// height.
         /// </summary>
         const int BlocksSquare = 2;
+        /// <summary>
+        /// The cavern's rows of blocks, below which the panel starts.
+        /// </summary>
+        const int CavernRows = 16;
         const int MinRightFrameIndex = 0;
         const int MidRightFrameIndex = 4;
         const int MaxRightFrameIndex = 7;
@@ -261,7 +265,7 @@ namespace MisaRia.Games.ManicMiner {
                 // .. and the maximum.
                 if (effectiveZoom >= 1f && effectiveZoom < 2f) {
                     maxClamp = LowZoomClamp;
-                } else if (effectiveZoom >= 2f && effectiveZoom < 4f) {
+                } else if (effectiveZoom >= 2f) {
                     maxClamp = HighZoomClamp;
                 } else {
                     AssertHelper.UnreachableCode();
@@ -551,9 +555,10 @@ namespace MisaRia.Games.ManicMiner {
                 -_screenManager.BlockSize :
                 _screenManager.BlockSize;
 
-            // Stay inside the cavern area when moving
-            if (Y + yOffset >= _screenManager.BlockMinY &&
-                Y + yOffset <= _screenManager.BlockMaxY - Height) {
+            // Stay inside the cavern area when moving: Y is relative to the block grid, and the
+            // cavern's last row stays under Willy's feet
+            if (Y + yOffset >= 0 &&
+                Y + yOffset <= (CavernRows - 1)*_screenManager.BlockSize - Height) {
                 Y += yOffset;
             }
         }

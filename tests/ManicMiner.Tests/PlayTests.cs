@@ -116,18 +116,28 @@ namespace MisaRia.Games.ManicMiner.Tests
         }
 
         [Fact]
-        public void EnterTogglesFreeMovement()
+        public void EnterTogglesFreeMovementInsideTheCavern()
         {
             _game.StartGame(Difficulty.Legendary, 0);
             _game.Press(Keys.Enter);
 
-            Walk(Buttons.DPadUp, 6);
-            Assert.True(_game.Do(() => _game.Willy.Y) < 12 * Block);
+            // No gravity: Willy rises past a jump's highest point to the top row and stays there.
+            _game.Hold(Buttons.DPadUp, true);
+            Assert.True(_game.Until(() => _game.Willy.Y == 0, 60));
+            _game.Hold(Buttons.DPadUp, false);
             _game.Frames(10);
-            Assert.True(_game.Do(() => _game.Willy.Y) < 12 * Block);
+            Assert.Equal(0, _game.Do(() => _game.Willy.Y));
 
+            // Held down, he stops on the cavern's floor and play goes on.
+            Walk(Buttons.DPadDown, 60);
+            Assert.Equal(13 * Block, _game.Do(() => _game.Willy.Y));
+            Assert.Equal(GameMode.Play, _game.Mode);
+
+            Walk(Buttons.DPadUp, 4);
+            Assert.True(_game.Do(() => _game.Willy.Y) <= 11 * Block);
             _game.Press(Keys.Enter);
             Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 60));
+            Assert.Equal(GameMode.Play, _game.Mode);
         }
 
         [Fact]
@@ -251,7 +261,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         }
 
         [Fact]
-        public void ArrowsTurnAndZoomTheViewOutsidePlayAndZoomedPlayFollowsWilly()
+        public void ArrowsTurnAndZoomTheViewOutsidePlayAndZoomedPlayKeepsWillyInView()
         {
             _game.ToAttract();
             IScreenManager view = _game.ScreenManager;
@@ -261,20 +271,44 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Press(Keys.Left);
             Assert.True(_game.Until(() => view.CurrentRotation == 0, 30));
             _game.Press(Keys.Up);
-            Assert.True(_game.Until(() => view.CurrentZoom == 1f, 30));
+            _game.Press(Keys.Up);
+            Assert.True(_game.Until(() => view.CurrentZoom == 2f, 60));
 
-            _game.StartGame(Difficulty.Legendary, 0);
+            // Skylab Landing Bay starts Willy at its right; in play the arrows leave the view alone.
+            _game.StartGame(Difficulty.Casual, 6);
             _game.Press(Keys.Right);
             _game.Press(Keys.Down);
             Assert.Equal(Rotation.ZeroDegrees, _game.Do(() => view.EffectiveRotation));
-            Assert.Equal(1f, _game.Do(() => view.CurrentZoom));
-            Assert.Equal(_game.Do(() => _game.Willy.Focus), _game.Do(() => view.Focus));
-            Assert.NotEqual(_game.Do(() => view.BlocksCenter), _game.Do(() => view.Focus));
+            Assert.Equal(2f, _game.Do(() => view.CurrentZoom));
+            AssertWillyInView(view);
+            _game.Place(2, 13);
+            AssertWillyInView(view);
+
+            // Zoomed in again while paused.
+            _game.Press(Keys.P);
+            _game.Press(Keys.Up);
+            Assert.True(_game.Until(() => view.CurrentZoom == 4f, 60));
+            _game.Press(Keys.P);
+            Assert.Equal(GameMode.Play, _game.Mode);
+            AssertWillyInView(view);
+            _game.Place(28, 13);
+            AssertWillyInView(view);
 
             _game.ToAttract();
-            _game.Press(Keys.Down);
-            Assert.True(_game.Until(() => view.CurrentZoom == view.DefaultZoom, 30));
+            for (int zoom = 0; zoom < 3; zoom++)
+                _game.Press(Keys.Down);
+            Assert.True(_game.Until(() => view.CurrentZoom == view.DefaultZoom, 60));
             Assert.Equal(_game.Do(() => view.BlocksCenter), _game.Do(() => view.Focus));
+        }
+
+        /// <summary>The view follows Willy, and his centre, taken through it, lies in the window.</summary>
+        private void AssertWillyInView(IScreenManager view)
+        {
+            _game.Frames(2);
+            Assert.True(_game.Do(() => _game.Willy.Focus == view.Focus));
+            Vector2 centre = _game.Do(() => view.DeviceCenter + (_game.Willy.Position + new Vector2(Block) - view.Focus) * view.CurrentZoom);
+            Assert.InRange(centre.X, 0, ManicMinerGame.ScreenWidth - 1);
+            Assert.InRange(centre.Y, 0, ManicMinerGame.ScreenHeight - 1);
         }
     }
 }
