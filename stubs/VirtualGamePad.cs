@@ -1,11 +1,12 @@
-// STAND-IN for a gamepad, a device these machines lack. It attaches an SDL virtual game controller,
-// which MonoGame's GamePad reads as player one's pad, and presses and lets go the XNA Buttons that
-// the game reads. Create and use it on the thread that runs the game, once SDL has started.
+// STAND-IN for a gamepad, a device these machines lack, for the tests and for stubs/PadConsole. It
+// attaches an SDL virtual game controller, which MonoGame's GamePad reads as player one's pad, and
+// presses and lets go the XNA Buttons that the game reads. Create and use it on the thread that runs
+// the game, once SDL has started.
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework.Input;
 
-namespace MisaRia.Games.ManicMiner.Tests
+namespace MisaRia.Games.ManicMiner.Stubs
 {
     public sealed class VirtualGamePad
     {

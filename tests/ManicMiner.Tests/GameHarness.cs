@@ -7,6 +7,7 @@ using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using MisaRia.Games.Library;
+using MisaRia.Games.ManicMiner.Stubs;
 using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
