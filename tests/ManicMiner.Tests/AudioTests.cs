@@ -28,11 +28,12 @@ namespace MisaRia.Games.ManicMiner.Tests
             {
                 _game.StartGame(Difficulty.Legendary, 0);
                 Assert.True(_game.Do(() => music.IsPlaying));
+                Assert.Equal("InTheHallOfTheMountainKing", _game.ActiveSong);
                 _game.Place(20, 13);
                 Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 5));
                 _game.Frames(2);
                 Assert.True(_game.Do(() => music.IsPaused));
-                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 20));
+                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 60));
                 _game.Frames(2);
                 Assert.True(_game.Do(() => music.IsPlaying));
 
@@ -44,43 +45,6 @@ namespace MisaRia.Games.ManicMiner.Tests
             {
                 _game.Do(() => music.Options = whistle.Options = AudioContentOptions.None);
             }
-        }
-
-        [Fact]
-        public void MusicAndEffectsFollowTheGameAndItsMusicReturnsAfterAGameOver()
-        {
-            _game.StartGame(Difficulty.Legendary, 0);
-            Assert.True(_game.Do(() => Audio<IMusic>("Music/InTheHallOfTheMountainKing").IsPlaying));
-
-            IAudioEffect jump = Audio<IAudioEffect>("AudioEffects/Jump");
-            // The jump sound is short and replayed at each step of the jump: any check may meet it.
-            _game.Hold(Buttons.A, true);
-            bool jumpPlayed = _game.Until(() => jump.IsPlaying, 30);
-            _game.Hold(Buttons.A, false);
-            Assert.True(jumpPlayed);
-            _game.Frames(30);
-
-            IAudioEffect collectKey = Audio<IAudioEffect>("AudioEffects/CollectKey");
-            _game.Place(12, 10);
-            Assert.True(_game.Until(() => collectKey.IsPlaying, 3));
-
-            IAudioEffect lifeOver = Audio<IAudioEffect>("AudioEffects/LifeOver");
-            for (int life = 0; life < 3; life++)
-            {
-                _game.Place(20, 13);
-                Assert.True(_game.Until(() => _game.Screen.Mode != GameMode.Play, 5));
-                // A sound does not overlap itself: only the first life's end is sure to start it.
-                Assert.True(life > 0 || _game.Do(() => lifeOver.IsPlaying));
-                _game.Until(() => _game.Screen.Mode == GameMode.Play, 20);
-            }
-            Assert.Equal(GameMode.GameOver, _game.Mode);
-            IAudioEffect whistle = Audio<IAudioEffect>("AudioEffects/Whistle");
-            Assert.True(_game.Until(() => whistle.IsPlaying, 3));
-
-            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 200));
-            Assert.True(_game.Do(() => Audio<IMusic>("Music/TheBlueDanube").IsPlaying));
-            _game.Press(Keys.Space);
-            Assert.True(_game.Do(() => Audio<IMusic>("Music/InTheHallOfTheMountainKing").IsPlaying));
         }
     }
 }

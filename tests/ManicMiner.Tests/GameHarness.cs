@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using MisaRia.Games.Library;
 using MisaRia.Games.ManicMiner.Stubs;
 using Xunit;
@@ -104,6 +105,8 @@ namespace MisaRia.Games.ManicMiner.Tests
         internal int Lives => Field<int>(Component<ILives>(), "_remaining");
         internal int Air => Do(() => Component<IAir>().Deplete(0));
         internal int Score => Do(() => Component<Score>().Current);
+        /// <summary>The name of the media player's active song: the game's music tracks one song at a time.</summary>
+        internal string ActiveSong => Do(() => MediaPlayer.Queue.ActiveSong?.Name);
 
         /// <summary>Runs the step on the game's thread at the start of the next frame.</summary>
         public T Do<T>(Func<T> step)
@@ -131,6 +134,19 @@ namespace MisaRia.Games.ManicMiner.Tests
 
         public void Do(Action step) => Do(() => { step(); return 0; });
 
+        /// <summary>
+        /// The air lost over at least the frames given, beyond the one unit that the clock takes at each
+        /// run frame: the frames run on while the test waits, so they are counted.
+        /// </summary>
+        internal int AirLostBeyondTheClock(int frames)
+        {
+            Func<Point> read = () => new Point(Air, FrameManager.RunFrameNumber);
+            Point before = Do(read);
+            Frames(frames);
+            Point after = Do(read);
+            return before.X - after.X - (after.Y - before.Y);
+        }
+
         public void Frames(int count)
         {
             for (int frame = 0; frame < count; frame++)
@@ -142,6 +158,15 @@ namespace MisaRia.Games.ManicMiner.Tests
         {
             for (int frame = 0; frame < count; frame++)
                 if (Do(condition))
+                    return true;
+            return false;
+        }
+
+        /// <summary>Reads drawn frames until the read gives the colour, at most the count; tells whether it did.</summary>
+        public bool UntilDrawn(Func<Color> read, Color colour, int count)
+        {
+            for (int frame = 0; frame < count; frame++)
+                if (read() == colour)
                     return true;
             return false;
         }

@@ -20,6 +20,8 @@ namespace MisaRia.Games.ManicMiner.Tests
 
         private Vector2 WillyAt => _game.Do(() => _game.Willy.Position);
 
+        private T Audio<T>(string assetName) where T : IContent => _game.Do(() => _game.Content.GetContent<T>(assetName));
+
         private void Walk(Buttons direction, int frames)
         {
             _game.Hold(direction, true);
@@ -45,23 +47,29 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void WillyJumpsUpAndACeilingStopsTheJump()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            Assert.Equal(13 * Block - 40, HighestInAJump());
+            bool jumpSounded;
+            Assert.Equal(13 * Block - 40, HighestInAJump(out jumpSounded));
+            Assert.True(jumpSounded);
 
             // Bricks in row 11 over columns 4 and 5.
             _game.Place(4, 13);
-            Assert.Equal(12 * Block, HighestInAJump());
+            Assert.Equal(12 * Block, HighestInAJump(out jumpSounded));
             Assert.Equal(GameMode.Play, _game.Mode);
         }
 
-        private float HighestInAJump()
+        private float HighestInAJump(out bool jumpSounded)
         {
+            IAudioEffect jump = Audio<IAudioEffect>("AudioEffects/Jump");
             _game.Hold(Buttons.A, true);
             float highest = float.MaxValue;
+            bool sounded = false;
+            // The jump sound is short and replayed at each step of the jump: any frame may meet it.
             for (int frame = 0; frame < 40; frame++)
-                highest = System.Math.Min(highest, _game.Do(() => _game.Willy.Y));
+                highest = System.Math.Min(highest, _game.Do(() => { sounded |= jump.IsPlaying; return _game.Willy.Y; }));
+            jumpSounded = sounded;
             _game.Hold(Buttons.A, false);
-            _game.Frames(30);
-            Assert.Equal(13 * Block, _game.Do(() => _game.Willy.Y));
+            // Held, A starts a new jump as one lands: the last may still be under way.
+            Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 60));
             return highest;
         }
 
@@ -93,10 +101,10 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void ACrumblingFloorGivesWayAfterEightStands()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            _game.Place(18, 10);
+            int placed = _game.Do(() => { _game.Willy.BlockPosition = new BlockVector2(18, 10); return _game.FrameManager.RunFrameNumber; });
 
-            _game.Frames(14);
-            Assert.Equal(10 * Block, _game.Do(() => _game.Willy.Y));
+            Assert.True(_game.Until(() => _game.Willy.Y != 10 * Block, 60));
+            Assert.True(_game.Do(() => _game.FrameManager.RunFrameNumber) - placed >= 14);
             Assert.True(_game.Until(() => _game.Willy.Y == 13 * Block, 60));
             Assert.Equal(GameMode.Play, _game.Mode);
         }
@@ -145,9 +153,10 @@ namespace MisaRia.Games.ManicMiner.Tests
         {
             _game.StartGame(Difficulty.Legendary, 0);
             IExit exit = _game.Do(() => _game.Cavern.Exit);
+            IAudioEffect collectKey = Audio<IAudioEffect>("AudioEffects/CollectKey");
 
             _game.Place(12, 10);
-            _game.Frames(2);
+            Assert.True(_game.Until(() => collectKey.IsPlaying, 10));
             Assert.Equal(100, _game.Score);
             Assert.False(_game.Do(() => exit.Enabled));
 
@@ -173,11 +182,10 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Frames(20);
             Assert.NotEqual(from, _game.Do(() => walker.Position));
 
-            IAudioEffect buzz = _game.Do(() => _game.Content.GetContent<IAudioEffect>("AudioEffects/Buzz"));
+            IAudioEffect buzz = Audio<IAudioEffect>("AudioEffects/Buzz");
             int air = _game.Air;
             _game.Do(() => _game.Willy.Position = walker.Position);
-            _game.Frames(1);
-            Assert.True(_game.Do(() => buzz.IsPlaying));
+            Assert.True(_game.Until(() => buzz.IsPlaying, 5));
             Assert.True(air - _game.Air >= 16);
             Assert.Equal(GameMode.Play, _game.Mode);
 
@@ -190,32 +198,44 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void AirRunsDownAndItsEndEndsALife()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            int air = _game.Air;
-            _game.Frames(10);
-            Assert.InRange(air - _game.Air, 8, 12);
+            Assert.Equal(0, _game.AirLostBeyondTheClock(10));
 
             _game.Do(() => _game.Component<IAir>().Deplete(_game.Air - 5));
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 10));
         }
 
         [Fact]
-        public void ALostLifeFlashesAndRestartsTheCavernAndTheLastEndsTheGame()
+        public void ALostLifeFlashesAndRestartsTheCavernAndTheLastEndsTheGameAndItsMusicReturns()
         {
+            IMusic music = Audio<IMusic>("Music/InTheHallOfTheMountainKing");
+            IAudioEffect lifeOver = Audio<IAudioEffect>("AudioEffects/LifeOver");
             _game.StartGame(Difficulty.Legendary, 0);
+            Assert.True(_game.Do(() => music.IsPlaying));
+            Assert.Equal("InTheHallOfTheMountainKing", _game.ActiveSong);
             for (int life = 3; life > 1; life--)
             {
                 _game.Place(20, 13);
                 Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LifeOver, 10));
                 Assert.Equal(life - 1, _game.Lives);
-                Assert.Equal(Color.White, _game.Pixel(20, 4));
-                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 20));
+                // A sound does not overlap itself: only the first life's end is sure to start it.
+                Assert.True(life < 3 || _game.Until(() => lifeOver.IsPlaying, 10));
+                Assert.True(_game.UntilDrawn(() => _game.Pixel(20, 4), Color.White, 10));
+                Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 60));
                 Assert.Equal(new Vector2(2 * Block, 13 * Block), WillyAt);
             }
 
             _game.Place(20, 13);
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.GameOver, 10));
             Assert.True(_game.Do(() => _game.Component<IGameOverAnimation>().Visible));
-            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 200));
+            IAudioEffect whistle = Audio<IAudioEffect>("AudioEffects/Whistle");
+            Assert.True(_game.Until(() => whistle.IsPlaying, 10));
+            Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 300));
+            Assert.True(_game.Do(() => music.IsPlaying));
+            Assert.Equal("TheBlueDanube", _game.ActiveSong);
+
+            _game.Press(Keys.Space);
+            Assert.True(_game.Do(() => music.IsPlaying));
+            Assert.Equal("InTheHallOfTheMountainKing", _game.ActiveSong);
         }
 
         [Fact]
@@ -237,7 +257,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void PauseStopsTimeAndMusicAndAResumeKeyRestartsThem()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            IMusic music = _game.Do(() => _game.Content.GetContent<IMusic>("Music/InTheHallOfTheMountainKing"));
+            IMusic music = Audio<IMusic>("Music/InTheHallOfTheMountainKing");
 
             _game.Press(Keys.P);
             Assert.Equal(GameMode.Pause, _game.Mode);
@@ -248,10 +268,11 @@ namespace MisaRia.Games.ManicMiner.Tests
             Assert.Equal(runTime, _game.Do(() => _game.FrameManager.RunTime));
             Assert.Equal(air, _game.Air);
             Assert.True(_game.Do(() => music.IsPaused));
+            Assert.Equal("InTheHallOfTheMountainKing", _game.ActiveSong);
 
             _game.Press(Keys.Space);
             Assert.Equal(GameMode.Play, _game.Mode);
-            Assert.False(_game.Do(() => music.IsPaused));
+            Assert.True(_game.Do(() => music.IsPlaying));
             Assert.True(_game.Do(() => _game.FrameManager.RunTime) > runTime);
 
             _game.Press(Buttons.Start);

@@ -35,7 +35,7 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Hold(Keys.Space, true);
             Assert.Equal(GameMode.Attract, _game.Mode);
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 60));
-            Assert.True(_game.Do(() => bell.IsPlaying));
+            Assert.True(_game.Until(() => bell.IsPlaying, 10));
             _game.Hold(Keys.Space, false);
             Assert.Equal(Difficulty.Casual, _game.Do(() => _game.Screen.Difficulty));
         }
@@ -46,10 +46,10 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.ToAttract();
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Preview, 120));
             Assert.True(_game.Do(() => _game.Component<ICavernOverlay>().Visible && !_game.Willy.Visible));
-            Assert.Equal(Color.Blue, _game.BorderPixel());
+            Assert.True(_game.UntilDrawn(_game.BorderPixel, Color.Blue, 60));
 
             Assert.True(_game.Until(() => _game.Screen.Level == 1, 110));
-            Assert.Equal(Color.Red, _game.BorderPixel());
+            Assert.True(_game.UntilDrawn(_game.BorderPixel, Color.Red, 60));
             // After the last cavern, attract again.
             _game.Do(() => _game.Screen.Level = 6);
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 110));
@@ -92,7 +92,7 @@ namespace MisaRia.Games.ManicMiner.Tests
             Assert.IsType<Switch>(_game.Do(() => caverns[2].Sprites[3]));
 
             // Drawn: border and background by name and by R,G,B, a floor block, Willy.
-            Assert.Equal(Color.Blue, _game.BorderPixel());
+            Assert.True(_game.UntilDrawn(_game.BorderPixel, Color.Blue, 60));
             Assert.Equal(new Color(0, 0, 0), _game.Pixel(20, 6));
             Assert.Equal(new Color(200, 40, 40), _game.Pixel(5, 15));
             Assert.Equal(Color.White, _game.Pixel(3, 14));

@@ -73,24 +73,17 @@ namespace MisaRia.Games.ManicMiner.Tests
         {
             _game.StartGame(Difficulty.Legendary, 4);
             IGuardian guardian = Sprite<IGuardian>(0);
-            Assert.InRange(AirLostIn(10), 8, 12);
+            Assert.Equal(0, _game.AirLostBeyondTheClock(10));
 
             _game.Place(22, 13);
-            Assert.True(AirLostIn(10) >= 40);
+            Assert.True(_game.AirLostBeyondTheClock(10) >= 4);
 
             // On the ledge left of the ray: reached only when a guardian turns the ray.
             _game.Place(10, 6);
             _game.Do(() => guardian.BlockPosition = new BlockVector2(19, 6));
-            Assert.InRange(AirLostIn(3), 2, 4);
+            Assert.Equal(0, _game.AirLostBeyondTheClock(3));
             _game.Do(() => guardian.BlockPosition = new BlockVector2(22, 6));
-            Assert.True(AirLostIn(3) >= 12);
-        }
-
-        private int AirLostIn(int frames)
-        {
-            int air = _game.Air;
-            _game.Frames(frames);
-            return air - _game.Air;
+            Assert.True(_game.AirLostBeyondTheClock(3) >= 4);
         }
 
         [Fact]

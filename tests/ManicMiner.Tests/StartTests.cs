@@ -1,4 +1,3 @@
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using MisaRia.Games.Library;
@@ -37,9 +36,8 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void LoadScreenFlashesTwentyTimesThenAttract()
         {
             Assert.Equal(GameMode.Load, _game.Mode);
-            Color[] flashes = Enumerable.Range(0, 4).Select(_ => { _game.Frames(5); return _game.Pixel(16, 12); }).ToArray();
-            Assert.Contains(new Color(0, 180, 180), flashes);
-            Assert.Contains(new Color(180, 0, 0), flashes);
+            Assert.True(_game.UntilDrawn(() => _game.Pixel(16, 12), new Color(0, 180, 180), 60));
+            Assert.True(_game.UntilDrawn(() => _game.Pixel(16, 12), new Color(180, 0, 0), 60));
 
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 250));
             Assert.True(_game.Do(() => _game.Component<ILoadBackground>().Completed));
