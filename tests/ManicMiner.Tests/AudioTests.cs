@@ -15,13 +15,11 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game = GameHarness.Shared;
         }
 
-        private T Audio<T>(string assetName) where T : IContent => _game.Do(() => _game.Content.GetContent<T>(assetName));
-
         [Fact]
         public void AudioManagerPausesStopsAndResumesItemsByTheirOptionsWhenTheModeChanges()
         {
-            IMusic music = Audio<IMusic>("Music/InTheHallOfTheMountainKing");
-            IAudioEffect whistle = Audio<IAudioEffect>("AudioEffects/Whistle");
+            IMusic music = _game.Audio<IMusic>("Music/InTheHallOfTheMountainKing");
+            IAudioEffect whistle = _game.Audio<IAudioEffect>("AudioEffects/Whistle");
             _game.Do(() => music.Options = AudioContentOptions.PauseOnLifeOver | AudioContentOptions.ResumeOnGameResumes);
             _game.Do(() => whistle.Options = AudioContentOptions.PauseOnGamePaused | AudioContentOptions.StopOnGamePaused);
             try

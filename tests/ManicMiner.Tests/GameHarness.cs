@@ -105,6 +105,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         internal int Lives => Field<int>(Component<ILives>(), "_remaining");
         internal int Air => Do(() => Component<IAir>().Deplete(0));
         internal int Score => Do(() => Component<Score>().Current);
+        internal T Audio<T>(string assetName) where T : IContent => Do(() => Content.GetContent<T>(assetName));
         /// <summary>The name of the media player's active song: the game's music tracks one song at a time.</summary>
         internal string ActiveSong => Do(() => MediaPlayer.Queue.ActiveSong?.Name);
 

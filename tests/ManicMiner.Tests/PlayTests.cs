@@ -20,8 +20,6 @@ namespace MisaRia.Games.ManicMiner.Tests
 
         private Vector2 WillyAt => _game.Do(() => _game.Willy.Position);
 
-        private T Audio<T>(string assetName) where T : IContent => _game.Do(() => _game.Content.GetContent<T>(assetName));
-
         private void Walk(Buttons direction, int frames)
         {
             _game.Hold(direction, true);
@@ -59,7 +57,7 @@ namespace MisaRia.Games.ManicMiner.Tests
 
         private float HighestInAJump(out bool jumpSounded)
         {
-            IAudioEffect jump = Audio<IAudioEffect>("AudioEffects/Jump");
+            IAudioEffect jump = _game.Audio<IAudioEffect>("AudioEffects/Jump");
             _game.Hold(Buttons.A, true);
             float highest = float.MaxValue;
             bool sounded = false;
@@ -153,7 +151,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         {
             _game.StartGame(Difficulty.Legendary, 0);
             IExit exit = _game.Do(() => _game.Cavern.Exit);
-            IAudioEffect collectKey = Audio<IAudioEffect>("AudioEffects/CollectKey");
+            IAudioEffect collectKey = _game.Audio<IAudioEffect>("AudioEffects/CollectKey");
 
             _game.Place(12, 10);
             Assert.True(_game.Until(() => collectKey.IsPlaying, 10));
@@ -182,7 +180,7 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Frames(20);
             Assert.NotEqual(from, _game.Do(() => walker.Position));
 
-            IAudioEffect buzz = Audio<IAudioEffect>("AudioEffects/Buzz");
+            IAudioEffect buzz = _game.Audio<IAudioEffect>("AudioEffects/Buzz");
             int air = _game.Air;
             _game.Do(() => _game.Willy.Position = walker.Position);
             Assert.True(_game.Until(() => buzz.IsPlaying, 5));
@@ -207,8 +205,8 @@ namespace MisaRia.Games.ManicMiner.Tests
         [Fact]
         public void ALostLifeFlashesAndRestartsTheCavernAndTheLastEndsTheGameAndItsMusicReturns()
         {
-            IMusic music = Audio<IMusic>("Music/InTheHallOfTheMountainKing");
-            IAudioEffect lifeOver = Audio<IAudioEffect>("AudioEffects/LifeOver");
+            IMusic music = _game.Audio<IMusic>("Music/InTheHallOfTheMountainKing");
+            IAudioEffect lifeOver = _game.Audio<IAudioEffect>("AudioEffects/LifeOver");
             _game.StartGame(Difficulty.Legendary, 0);
             Assert.True(_game.Do(() => music.IsPlaying));
             Assert.Equal("InTheHallOfTheMountainKing", _game.ActiveSong);
@@ -227,7 +225,7 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Place(20, 13);
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.GameOver, 10));
             Assert.True(_game.Do(() => _game.Component<IGameOverAnimation>().Visible));
-            IAudioEffect whistle = Audio<IAudioEffect>("AudioEffects/Whistle");
+            IAudioEffect whistle = _game.Audio<IAudioEffect>("AudioEffects/Whistle");
             Assert.True(_game.Until(() => whistle.IsPlaying, 10));
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Attract, 300));
             Assert.True(_game.Do(() => music.IsPlaying));
@@ -257,7 +255,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void PauseStopsTimeAndMusicAndAResumeKeyRestartsThem()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            IMusic music = Audio<IMusic>("Music/InTheHallOfTheMountainKing");
+            IMusic music = _game.Audio<IMusic>("Music/InTheHallOfTheMountainKing");
 
             _game.Press(Keys.P);
             Assert.Equal(GameMode.Pause, _game.Mode);

@@ -31,7 +31,7 @@ namespace MisaRia.Games.ManicMiner.Tests
             Assert.Equal(0, _game.Do(() => _game.Cavern.Index));
 
             _game.ToAttract();
-            IAudioEffect bell = _game.Do(() => _game.Content.GetContent<IAudioEffect>("AudioEffects/Bell"));
+            IAudioEffect bell = _game.Audio<IAudioEffect>("AudioEffects/Bell");
             _game.Hold(Keys.Space, true);
             Assert.Equal(GameMode.Attract, _game.Mode);
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 60));
