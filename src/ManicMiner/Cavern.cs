@@ -21,7 +21,7 @@ namespace MisaRia.Games.ManicMiner
         /// The playfield is 32 by 16 blocks; a layout string must hold exactly 512 characters.
         /// </summary>
         private const int Cols = 32;
-        private const int Rows = 16;
+        internal const int Rows = 16;
 
         /// <summary>
         /// Room in the component collection beyond one slot per block, for the sprite collection

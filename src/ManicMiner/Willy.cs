@@ -36,10 +36,6 @@ namespace MisaRia.Games.ManicMiner {
         /// height.
         /// </summary>
         const int BlocksSquare = 2;
-        /// <summary>
-        /// The cavern's rows of blocks, below which the panel starts.
-        /// </summary>
-        const int CavernRows = 16;
         const int MinRightFrameIndex = 0;
         const int MidRightFrameIndex = 4;
         const int MaxRightFrameIndex = 7;
@@ -558,7 +554,7 @@ namespace MisaRia.Games.ManicMiner {
             // Stay inside the cavern area when moving: Y is relative to the block grid, and the
             // cavern's last row stays under Willy's feet
             if (Y + yOffset >= 0 &&
-                Y + yOffset <= (CavernRows - 1)*_screenManager.BlockSize - Height) {
+                Y + yOffset <= (ManicMiner.Cavern.Rows - 1)*_screenManager.BlockSize - Height) {
                 Y += yOffset;
             }
         }
