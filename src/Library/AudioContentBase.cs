@@ -68,7 +68,7 @@ namespace MisaRia.Games.Library
         public virtual float Volume
         {
             get { return _volume; }
-            set { _volume = value; }
+            set { _volume = Microsoft.Xna.Framework.MathHelper.Clamp(value, 0f, FullVolume); }
         }
     }
 }

@@ -23,7 +23,7 @@ namespace MisaRia.Games.Library {
         /// </summary>
         /// <param name="game">The Game reference.</param>
         public ContentRepository(Game game)
-            : this(game, string.Empty) {}
+            : this(game, game.Content.RootDirectory) {}
 
         /// <summary>
         /// Initializes a new instance of the ContentRepository class.

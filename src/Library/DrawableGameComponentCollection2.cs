@@ -227,6 +227,7 @@ namespace MisaRia.Games.Library
 
         public virtual void Reset()
         {
+            _component.Reset();
             int count = Count;
             for (int index = 0; index < count; index++)
             {

@@ -202,11 +202,11 @@ namespace MisaRia.Games.Library
 
             for (int n=0; n < length; n++)
             {
-                // A character missing from the alphabet gives index -1, which MakeSourceRectangle
-                // turns into a negative source column.
+                // A character missing from the alphabet gives index -1 and is left blank.
                 int charIndex = _alphabet.IndexOf(s[n]);
 
-                spriteBatch.Draw(_texture2D, position, MakeSourceRectangle(charIndex), tintColor);
+                if (charIndex >= 0)
+                    spriteBatch.Draw(_texture2D, position, MakeSourceRectangle(charIndex), tintColor);
 
                 // Every character advances by the same fixed width, which is what makes the font
                 // monospaced.

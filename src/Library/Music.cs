@@ -73,8 +73,8 @@ namespace MisaRia.Games.Library
         public override void Stop()
         {
             // The stopped song stays the tracked one, as it stays the media player's active song,
-            // so the game's music can play again; a paused song is left untouched by this check.
-            if (IsPlaying || IsStopped)
+            // so the game's music can play again; a paused song is stopped too.
+            if (IsPlaying || IsPaused || IsStopped)
             {
                 MediaPlayer.Stop();
             }
