@@ -27,7 +27,8 @@ namespace MisaRia.Games.ManicMiner
             XmlDocument document = new XmlDocument();
             // No resolver, so external entities and DTDs named in the file are not fetched.
             document.XmlResolver = null;
-            document.Load(OpenTitleFile(filename));
+            using (Stream stream = OpenTitleFile(filename))
+                document.Load(stream);
             document.PreserveWhitespace = false;
             
             XmlElement caverns = document["Caverns"];

@@ -561,15 +561,12 @@ namespace MisaRia.Games.ManicMiner
 
             if (_running)
             {
-                // TimeSpan.Milliseconds is only the millisecond component (0–999), not the total.
-                // Under a fixed step of about 16.67 ms this adds 16 each frame, so the times run
-                // slightly slow.
-                _runTime += gameTime.ElapsedGameTime.Milliseconds;
+                _runTime += gameTime.ElapsedGameTime.TotalMilliseconds;
                 _runFrameNumber++;
             }
             else
             {
-                _pauseTime += gameTime.ElapsedGameTime.Milliseconds;
+                _pauseTime += gameTime.ElapsedGameTime.TotalMilliseconds;
                 _pauseFrameNumber++;
             }
 

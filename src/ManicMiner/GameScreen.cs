@@ -608,11 +608,12 @@ namespace MisaRia.Games.ManicMiner
             SetVisibleAndEnabled(_highScore, displayScore);
             SetVisibleAndEnabled(_score, displayScore);
             // When air isn't live, it is shown frozen on play screens and refilled, except in
-            // Pause so the current air survives.
+            // Pause so the current air survives and in LevelComplete, which drains it into the
+            // score.
             if (!SetVisibleAndEnabled(_air, IsGameMode(GameMode.Preview | GameMode.Play)))
             {
                 SetVisibleOnly(_air, displayScore);
-                if (!IsGameMode(GameMode.Pause))
+                if (!IsGameMode(GameMode.Pause | GameMode.LevelComplete))
                 {
                     _air.Reset();
                 }

@@ -382,6 +382,10 @@ namespace MisaRia.Games.ManicMiner
             _minBlock = _initialMinBlock;
             _maxBlock = _initialMaxBlock;
 
+            // Recomputed before the FrameIndex below is set, so that frame comes from the initial
+            // indexes.
+            ComputeFrameIndexes(_initialMinFrameIndex, _initialFrameCount);
+
             // Right- and down-facing starts show the min frame, others the max, to match the frame
             // order the Follow methods expect.
             if ((_initialDirection == Direction.Right) || (_initialDirection == Direction.Down))
@@ -391,9 +395,6 @@ namespace MisaRia.Games.ManicMiner
 
             _loop = true;
 
-            // Recomputed after the FrameIndex above is set, so that frame comes from the indexes
-            // in use before the reset.
-            ComputeFrameIndexes(_initialMinFrameIndex, _initialFrameCount);
             ComputeKeyFrame(_initialSpeed);
         }
 

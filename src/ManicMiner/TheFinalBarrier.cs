@@ -8,7 +8,7 @@ namespace MisaRia.Games.ManicMiner
     /// <summary>
     /// TheFinalBarrierCavern is a subclass of Cavern.
     /// It provides:
-    /// - the wallpaper drawn over the cavern.
+    /// - the wallpaper drawn behind the cavern.
     /// It overrides Cavern's behaviour as follows:
     /// - it overrides the Draw() to draw the wallpaper.
     /// </summary>
@@ -29,10 +29,10 @@ namespace MisaRia.Games.ManicMiner
 
         public override void Draw(GameTime gameTime)
         {
-            // Drawn after the cavern, so the wallpaper covers it.
-            base.Draw(gameTime);
-
+            // Drawn before the cavern, so its blocks and sprites stand in front of the wallpaper.
             _backgroundSheet.Draw(_screen.SpriteBatch, _position);
+
+            base.Draw(gameTime);
         }
     }
 }

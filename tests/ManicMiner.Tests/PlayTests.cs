@@ -163,12 +163,12 @@ namespace MisaRia.Games.ManicMiner.Tests
             Assert.Equal(200, _game.Score);
             Assert.True(_game.Do(() => exit.Enabled));
 
-            _game.Place(29, 13);
+            // Half the air goes as Willy enters: only what is left is drained into the score.
+            _game.Do(() => { _game.Component<IAir>().Deplete(1800); _game.Place(29, 13); });
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.LevelComplete, 4));
-            int air = _game.Air;
             Assert.True(_game.Until(() => _game.Screen.Mode == GameMode.Play, 100));
             Assert.Equal(1, _game.Do(() => _game.Screen.Level));
-            Assert.True(_game.Score >= 200 + air / 50 * 9);
+            Assert.InRange(_game.Score, 200 + 1600 / 50 * 9, 200 + 1800 / 50 * 9);
         }
 
         [Fact]

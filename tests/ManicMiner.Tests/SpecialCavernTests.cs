@@ -66,6 +66,9 @@ namespace MisaRia.Games.ManicMiner.Tests
             _game.Do(() => _game.Willy.Position = kong.Position);
             _game.Frames(3);
             Assert.Equal(GameMode.Play, _game.Mode);
+
+            // A reset cavern shows the beast on the frame it started with, not a dead one.
+            Assert.Equal(80, _game.Do(() => { _game.Cavern.Reset(); return kong.FrameIndex; }));
         }
 
         [Fact]
@@ -93,6 +96,8 @@ namespace MisaRia.Games.ManicMiner.Tests
 
             Assert.Equal(new Color(0, 90, 160), _game.Pixel(16, 3));
             Assert.Equal(new Color(0, 0, 0), _game.Pixel(16, 9));
+            // The wallpaper sits behind the cavern: its walls stand in front of it.
+            Assert.Equal(_game.Pixel(0, 10), _game.Pixel(16, 7));
         }
     }
 }
