@@ -99,7 +99,7 @@ namespace MisaRia.Games.ManicMiner.Tests
         public void ACrumblingFloorGivesWayAfterEightStands()
         {
             _game.StartGame(Difficulty.Legendary, 0);
-            int placed = _game.Do(() => { _game.Willy.BlockPosition = new BlockVector2(18, 10); return _game.FrameManager.RunFrameNumber; });
+            int placed = _game.Do(() => { _game.Place(18, 10); return _game.FrameManager.RunFrameNumber; });
 
             Assert.True(_game.Until(() => _game.Willy.Y != 10 * Block, 60));
             Assert.True(_game.Do(() => _game.FrameManager.RunFrameNumber) - placed >= 14);
