@@ -128,8 +128,8 @@ namespace MisaRia.Games.Library {
 
             // The center. Assign half of each property because if width is
             // 1024 then we want maxX = 512, not 1024
-            _widthOverTwo = (int) (width/2);
-            _heightOverTwo = (int) (height/2);
+            _widthOverTwo = width/2;
+            _heightOverTwo = height/2;
 
             // Subtracting one makes the center a zero-based pixel index, so a 1024 width gives
             // 511, not 512.

@@ -131,7 +131,7 @@ namespace MisaRia.Games.Library
         /// </summary>
         protected virtual void ComputeCenter()
         {
-            _center = new Vector2((float)_spriteSheet.FrameWidthOverTwo, (float)_spriteSheet.FrameHeightOverTwo) * _scale;
+            _center = new Vector2(_spriteSheet.FrameWidthOverTwo, _spriteSheet.FrameHeightOverTwo) * _scale;
         }
 
         protected virtual void ComputeHitBox()
@@ -223,8 +223,8 @@ namespace MisaRia.Games.Library
             int h = (int)strSize.Y + DebugInfoMargin + DebugInfoMargin;
             // The box sits under the sprite but is clamped to stay on screen. X is held in [0,
             // MaxX - w], and Y keeps two margins clear of the bottom edge.
-            int x = (int)MathHelper.Min((float)(Screen.Manager.MaxX - w), MathHelper.Max(0f, X));
-            int y = (int)MathHelper.Min((float)(Screen.Manager.MaxY - h - DebugInfoMargin - DebugInfoMargin), MathHelper.Max(0f, Y + Height + DebugInfoMargin));
+            int x = (int)MathHelper.Min(Screen.Manager.MaxX - w, MathHelper.Max(0f, X));
+            int y = (int)MathHelper.Min(Screen.Manager.MaxY - h - DebugInfoMargin - DebugInfoMargin, MathHelper.Max(0f, Y + Height + DebugInfoMargin));
             return new Rectangle(x, y, w, h);
         }
 

@@ -112,7 +112,7 @@ namespace MisaRia.Games.ManicMiner
                 // Each use drops the top edge one pixel. For example, after 3 uses the block is
                 // drawn 5 pixels tall, shifted down 3.
                 int diff = Capacity - _remainingCapacity;
-                Vector2 offset = new Vector2(0f, (float)diff);
+                Vector2 offset = new Vector2(0f, diff);
                 Rectangle srcRect = ss.GetFrameRectangle(FrameIndexOffset + (int)FrameIndex);
                 srcRect.Height -= diff;
                 ss.Draw(sb, Position + offset, srcRect);
@@ -210,7 +210,7 @@ namespace MisaRia.Games.ManicMiner
             }
             else
             {
-                offset += new Vector2(0f, (float)diff);
+                offset += new Vector2(0f, diff);
             }
 
             srcRect.Height = _blockHeight;

@@ -17,9 +17,9 @@ namespace MisaRia.Games.ManicMiner
         private int _right;
 
         public CavernBlockBase(ICavern cavern, int col, int row, CavernBlockFrameIndex frameIndex)
-            : base(((IScreenComponent)cavern).Screen)
+            : base(cavern.Screen)
         {
-            IScreenManager m = ((IScreenComponent)cavern).Screen.Manager;
+            IScreenManager m = cavern.Screen.Manager;
 
             _cavern = cavern;
             _col = col;

@@ -8,11 +8,8 @@ namespace MisaRia.Games.ManicMiner
     {
         private ICavern _cavern;
 
-        /// <summary>
-        /// The cavern must also be an IScreenComponent; the cast throws if it is not.
-        /// </summary>
         public CavernSpriteBase(ICavern cavern, string spriteSheetName)
-            : base(((IScreenComponent)cavern).Screen, spriteSheetName)
+            : base(cavern.Screen, spriteSheetName)
         {
             _cavern = cavern;
         }

@@ -50,7 +50,7 @@ namespace MisaRia.Games.ManicMiner
             game.IsFixedTimeStep = true;
             // One second is 10,000,000 ticks; at 60 fps each step is 166,666 ticks. A zero frame
             // rate throws DivideByZeroException.
-            game.TargetElapsedTime = TimeSpan.FromTicks(10000000 / (long)targetFramesPerSecond);
+            game.TargetElapsedTime = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / targetFramesPerSecond);
 
             _targetFramesPerSecond = targetFramesPerSecond;
             _running = true;

@@ -178,37 +178,37 @@ namespace MisaRia.Games.ManicMiner
             {
                 // Post-increment keeps the old index, so the wrap test below sees the frame just
                 // shown, not the new one.
-                frameIndex = ((ISprite)_guardian).FrameIndex++;
+                frameIndex = _guardian.FrameIndex++;
                 if (frameIndex == _maxFrameIndex)
                 {
-                    ((ISprite)_guardian).FrameIndex = _minFrameIndex;
+                    _guardian.FrameIndex = _minFrameIndex;
                     // At the right limit the guardian turns in place, showing the max frame,
                     // instead of leaving the path.
-                    if (((ISprite)_guardian).BlockPosition.Col >= _maxBlock)
+                    if (_guardian.BlockPosition.Col >= _maxBlock)
                     {
-                        ((ISprite)_guardian).FrameIndex = _maxFrameIndex;
+                        _guardian.FrameIndex = _maxFrameIndex;
                         _guardian.Direction = Direction.Left;
                     }
                     else
-                        ((ISprite)_guardian).BlockPosition = new BlockVector2(((ISprite)_guardian).BlockPosition.Col + 1, ((ISprite)_guardian).BlockPosition.Row);
+                        _guardian.BlockPosition = new BlockVector2(_guardian.BlockPosition.Col + 1, _guardian.BlockPosition.Row);
                 }
             }
             else if (_guardian.Direction == Direction.Left)
             {
-                frameIndex = ((ISprite)_guardian).FrameIndex--;
+                frameIndex = _guardian.FrameIndex--;
                 // Leftward walking runs the frames backwards, so reaching the min frame marks one
                 // block moved.
                 if (frameIndex == _minFrameIndex)
                 {
-                    if (((ISprite)_guardian).BlockPosition.Col <= _minBlock)
+                    if (_guardian.BlockPosition.Col <= _minBlock)
                     {
-                        ((ISprite)_guardian).FrameIndex = _minFrameIndex;
+                        _guardian.FrameIndex = _minFrameIndex;
                         _guardian.Direction = Direction.Right;
                     }
                     else
                     {
-                        ((ISprite)_guardian).FrameIndex = _maxFrameIndex;
-                        ((ISprite)_guardian).BlockPosition = new BlockVector2(((ISprite)_guardian).BlockPosition.Col - 1, ((ISprite)_guardian).BlockPosition.Row);
+                        _guardian.FrameIndex = _maxFrameIndex;
+                        _guardian.BlockPosition = new BlockVector2(_guardian.BlockPosition.Col - 1, _guardian.BlockPosition.Row);
                     }
                 }
             }
@@ -222,37 +222,37 @@ namespace MisaRia.Games.ManicMiner
         {
             if (_guardian.Direction == Direction.Right)
             {
-                ((ISprite)_guardian).FrameIndex++;
+                _guardian.FrameIndex++;
                 // Going past mid means the right-facing half is used up, so the animation restarts
                 // and the guardian steps a block.
-                if (((ISprite)_guardian).FrameIndex > _midFrameIndex)
+                if (_guardian.FrameIndex > _midFrameIndex)
                 {
-                    ((ISprite)_guardian).FrameIndex = _minFrameIndex;
-                    if (((ISprite)_guardian).BlockPosition.Col >= _maxBlock)
+                    _guardian.FrameIndex = _minFrameIndex;
+                    if (_guardian.BlockPosition.Col >= _maxBlock)
                     {
-                        ((ISprite)_guardian).FrameIndex = _maxFrameIndex;
+                        _guardian.FrameIndex = _maxFrameIndex;
                         _guardian.Direction = Direction.Left;
                     }
                     else
-                        ((ISprite)_guardian).BlockPosition = new BlockVector2(((ISprite)_guardian).BlockPosition.Col + 1, ((ISprite)_guardian).BlockPosition.Row);
+                        _guardian.BlockPosition = new BlockVector2(_guardian.BlockPosition.Col + 1, _guardian.BlockPosition.Row);
                 }
             }
             else if (_guardian.Direction == Direction.Left)
             {
-                ((ISprite)_guardian).FrameIndex--;
+                _guardian.FrameIndex--;
                 // Reaching mid means the left-facing half is used up; the guardian either turns or
                 // steps a block left and restarts at max.
-                if (((ISprite)_guardian).FrameIndex == _midFrameIndex)
+                if (_guardian.FrameIndex == _midFrameIndex)
                 {
-                    if (((ISprite)_guardian).BlockPosition.Col <= _minBlock)
+                    if (_guardian.BlockPosition.Col <= _minBlock)
                     {
-                        ((ISprite)_guardian).FrameIndex = _minFrameIndex;
+                        _guardian.FrameIndex = _minFrameIndex;
                         _guardian.Direction = Direction.Right;
                     }
                     else
                     {
-                        ((ISprite)_guardian).FrameIndex = _maxFrameIndex;
-                        ((ISprite)_guardian).BlockPosition = new BlockVector2(((ISprite)_guardian).BlockPosition.Col - 1, ((ISprite)_guardian).BlockPosition.Row);
+                        _guardian.FrameIndex = _maxFrameIndex;
+                        _guardian.BlockPosition = new BlockVector2(_guardian.BlockPosition.Col - 1, _guardian.BlockPosition.Row);
                     }
                 }
             }
@@ -266,34 +266,34 @@ namespace MisaRia.Games.ManicMiner
         {
             if (_minFrameIndex != _maxFrameIndex)
             {
-                if (((ISprite)_guardian).FrameIndex < _maxFrameIndex)
-                    ((ISprite)_guardian).FrameIndex++;
+                if (_guardian.FrameIndex < _maxFrameIndex)
+                    _guardian.FrameIndex++;
                 else
-                    ((ISprite)_guardian).FrameIndex = _minFrameIndex;
+                    _guardian.FrameIndex = _minFrameIndex;
             }
 
             if (_guardian.Direction == Direction.Down)
             {
-                if (((ISprite)_guardian).BlockPosition.Row >= _maxBlock)
+                if (_guardian.BlockPosition.Row >= _maxBlock)
                 {
                     // With Loop off the guardian stops at the end of the path instead of turning.
                     if (_loop)
                         _guardian.Direction = Direction.Up;
                 }
                 else
-                    ((ISprite)_guardian).Y += _dy;
+                    _guardian.Y += _dy;
             }
             else if (_guardian.Direction == Direction.Up)
             {
                 // Turning upward also needs Y on a block boundary, so the guardian never halts
                 // partway through the top block.
-                if (((((ISprite)_guardian).Y % ((IScreenComponent)_guardian).Screen.Manager.BlockSize) == 0) && (((ISprite)_guardian).BlockPosition.Row <= _minBlock))
+                if (((_guardian.Y % _guardian.Screen.Manager.BlockSize) == 0) && (_guardian.BlockPosition.Row <= _minBlock))
                 {
                     if (_loop)
                         _guardian.Direction = Direction.Down;
                 }
                 else
-                    ((ISprite)_guardian).Y -= _dy;
+                    _guardian.Y -= _dy;
             }
         }
 
@@ -376,7 +376,7 @@ namespace MisaRia.Games.ManicMiner
         /// </summary>
         public void Reset()
         {
-            ((ISprite)_guardian).BlockPosition = _initialBlockPosition;
+            _guardian.BlockPosition = _initialBlockPosition;
             _guardian.Direction = _initialDirection;
 
             _minBlock = _initialMinBlock;
@@ -389,9 +389,9 @@ namespace MisaRia.Games.ManicMiner
             // Right- and down-facing starts show the min frame, others the max, to match the frame
             // order the Follow methods expect.
             if ((_initialDirection == Direction.Right) || (_initialDirection == Direction.Down))
-                ((ISprite)_guardian).FrameIndex = _minFrameIndex;
+                _guardian.FrameIndex = _minFrameIndex;
             else
-                ((ISprite)_guardian).FrameIndex = _maxFrameIndex;
+                _guardian.FrameIndex = _maxFrameIndex;
 
             _loop = true;
 
