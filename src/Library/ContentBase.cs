@@ -17,12 +17,9 @@ namespace MisaRia.Games.Library
             _game = game;
             _assetName = assetName;
 
-            var gameComponent = new GameComponent( game );
             // Each instance gets its own content manager rooted at the game's content directory, so
             // assets it loads are not shared with game.Content.
-            var contentManager = new ContentManager( gameComponent.Game.Services, game.Content.RootDirectory );
-
-            _contentManager = contentManager;
+            _contentManager = new ContentManager( game.Services, game.Content.RootDirectory );
         }
 
         public string AssetName

@@ -83,9 +83,7 @@ namespace MisaRia.Games.Library {
         /// <param name="assetName">The key of the content.</param>
         /// <returns></returns>
         public IContent GetContent(string assetName) {
-            IContent content = _contents[assetName];
-
-            return content;
+            return _contents[assetName];
         }
 
         /// <summary>
@@ -96,9 +94,7 @@ namespace MisaRia.Games.Library {
         public T GetContent<T>(string assetName) where T: IContent {
             // The cast throws InvalidCastException if the stored item is not of type T, and a
             // missing key throws KeyNotFoundException.
-            T content = (T) _contents[assetName];
-
-            return content;
+            return (T) _contents[assetName];
         }
 
         /// <summary>

@@ -27,9 +27,7 @@ namespace MisaRia.Games.Library {
     /// <returns>The next random number.</returns>
     public static Int32 Next(Int32 minValue, Int32 maxValue) {
       // The upper bound is exclusive, so Next(0, 5) gives 0 to 4.
-      Int32 result = random.Next(minValue, maxValue);
-
-      return result;
+      return random.Next(minValue, maxValue);
     }
 
     /// <summary>

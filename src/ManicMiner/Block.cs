@@ -68,10 +68,8 @@ namespace MisaRia.Games.ManicMiner
             {
                 // The frame steps toward the max, and on reaching it the frame wraps straight to
                 // the min. So the max frame is never shown after the first step.
-                int i = (int)FrameIndex + _dFrameIndex;
-                CavernBlockFrameIndex j = (CavernBlockFrameIndex)i;
-                FrameIndex = (CavernBlockFrameIndex)i;
-                if (j == _maxFrameIndex)
+                FrameIndex += _dFrameIndex;
+                if (FrameIndex == _maxFrameIndex)
                 {
                     FrameIndex = _minFrameIndex;
                 }

@@ -61,8 +61,6 @@ namespace MisaRia.Games.ManicMiner
 
         public override void Update(GameTime gameTime)
         {
-            IFrameManager frameManager = FrameManager;
-
             // The frame alternates every 4 run frames whether or not the exit is enabled.
             if (IsKeyRunFrame(4))
             {
