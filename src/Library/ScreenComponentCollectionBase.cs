@@ -16,7 +16,7 @@ namespace MisaRia.Games.Library
         /// C'tor which initializes the collection with default capacity (64 items).
         /// </summary>
         protected ScreenComponentCollectionBase(IScreen screen)
-            : this(screen, 0x40)
+            : this(screen, DefaultCapacity)
         {
         }
 

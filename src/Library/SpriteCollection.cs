@@ -18,7 +18,7 @@ namespace MisaRia.Games.Library
         /// </summary>
         /// <param name="screen">An <see cref="IScreen"/> that will own the object.</param>
         public SpriteCollection(IScreen screen)
-            : this(screen, 64)
+            : this(screen, DefaultCapacity)
         { }
 
         /// <summary>

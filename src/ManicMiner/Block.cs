@@ -64,7 +64,7 @@ namespace MisaRia.Games.ManicMiner
 
         public override void Update(GameTime gameTime)
         {
-            if (IsKeyRunFrame(2))
+            if (IsKeyRunFrame(KeyFrame.Normal))
             {
                 // The frame steps toward the max, and on reaching it the frame wraps straight to
                 // the min. So the max frame is never shown after the first step.
@@ -195,8 +195,8 @@ namespace MisaRia.Games.ManicMiner
         private void DrawMovingBlock(GameTime gameTime)
         {
             ISpriteSheet ss = Cavern.SpriteSheet;
-            // The moving block is drawn from frame 3 of the set, not from the Brick frame index.
-            Rectangle srcRect = ss.GetFrameRectangle(FrameIndexOffset + 3);
+            // The moving block is drawn from the Brick frame of the set.
+            Rectangle srcRect = ss.GetFrameRectangle(FrameIndexOffset + (int)CavernBlockFrameIndex.Brick);
             Vector2 offset = Vector2.Zero;
             int diff = Screen.Manager.BlockSize - _blockHeight;
 
@@ -238,7 +238,7 @@ namespace MisaRia.Games.ManicMiner
                     _audioEffect.Stop();
                 }
 
-                if (IsKeyRunFrame(8))
+                if (IsKeyRunFrame(KeyFrame.VerySlow))
                 {
                     // The block shrinks by one pixel every 8th key frame. When the height reaches
                     // 0 it becomes void and the cavern is told only once.
@@ -309,7 +309,7 @@ namespace MisaRia.Games.ManicMiner
         {}
 
         public SolidBlock(ICavern cavern, int col, int row, int frameIndexOffset)
-            : base(cavern, col, row, (CavernBlockFrameIndex)(1 + frameIndexOffset))
+            : base(cavern, col, row, CavernBlockFrameIndex.Solid + frameIndexOffset)
         {}
 
         public override CavernBlockAttributes Attributes

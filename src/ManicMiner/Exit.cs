@@ -62,7 +62,7 @@ namespace MisaRia.Games.ManicMiner
         public override void Update(GameTime gameTime)
         {
             // The frame alternates every 4 run frames whether or not the exit is enabled.
-            if (IsKeyRunFrame(4))
+            if (IsKeyRunFrame(KeyFrame.Slow))
             {
                 if (FrameIndex == _unactivatedFrameIndex)
                 {

@@ -112,7 +112,7 @@ namespace MisaRia.Games.ManicMiner {
         _whistleEffect.Play();
       }
       if (!_animation1Completed) {
-        if (IsKeyRunFrame(1)) {
+        if (IsKeyRunFrame(KeyFrame.Fast)) {
           // When the boot's lower edge reaches Willy he is pushed down with it each step.
           if (_bootPosition.Y + _gameOverSheet.FrameHeight >= _willyPosition.Y) {
             //

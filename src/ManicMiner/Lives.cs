@@ -78,7 +78,7 @@ namespace MisaRia.Games.ManicMiner {
     }
 
     public override void Update(GameTime gameTime) {
-      if (IsKeyRunFrame(8)) {
+      if (IsKeyRunFrame(KeyFrame.VerySlow)) {
         _frameIndex += _dFrameIndex;
         // The index bounces between the first frame and the last of the quarter, reversing at each
         // end.

@@ -622,7 +622,7 @@ namespace MisaRia.Games.ManicMiner {
             }
 
             // Animate Willy only for playful effect
-            if (!handled && IsKeyRunFrame(2)) {
+            if (!handled && IsKeyRunFrame(KeyFrame.Normal)) {
                 switch (_state) {
                     case InternalState.Falling:
                         UpdateFall(frameManager);
