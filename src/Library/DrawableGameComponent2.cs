@@ -8,7 +8,7 @@ namespace MisaRia.Games.Library
     /// </summary>
     public class DrawableGameComponent2 : DrawableGameComponent, IDrawableGameComponent2
     {
-        private IFrameManager _frame;
+        private IFrameManager _frameManager;
         private int _firstRunFrameNumber;
         private int _firstPauseFrameNumber;
         private IContentRepository _contentRepository;
@@ -85,13 +85,13 @@ namespace MisaRia.Games.Library
         {
             get
             {
-                if (_frame == null)
+                if (_frameManager == null)
                 {
-                    _frame = (IFrameManager)this.Game.Services.GetService(typeof(IFrameManager));
-                    AssertHelper.Assert(_frame != null);
+                    _frameManager = (IFrameManager)this.Game.Services.GetService(typeof(IFrameManager));
+                    AssertHelper.Assert(_frameManager != null);
                 }
 
-                return _frame;
+                return _frameManager;
             }
         }
 

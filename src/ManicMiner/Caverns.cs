@@ -35,12 +35,12 @@ namespace MisaRia.Games.ManicMiner
             int count = caverns.ChildNodes.Count;
             _caverns = new List<ICavern>(count);
 
-            for (int loop = 0; loop < count; loop++)
+            for (int nodeIndex = 0; nodeIndex < count; nodeIndex++)
             {
-                XmlNode node = caverns.ChildNodes[loop];
-                // loop counts every child node, comments included, so Index is the file position
+                XmlNode node = caverns.ChildNodes[nodeIndex];
+                // nodeIndex counts every child node, comments included, so Index is the file position
                 // and can have gaps.
-                ICavern cavern = ConstructCavern(screen, node, loop);
+                ICavern cavern = ConstructCavern(screen, node, nodeIndex);
                 if (cavern != null)
                 {
                     _caverns.Add(cavern);

@@ -144,20 +144,20 @@ namespace MisaRia.Games.ManicMiner {
       Direction[] AllDirections = new Direction[] {
         Direction.None, Direction.Left, Direction.Right, Direction.Up, Direction.Down
       };
-      String rhStringValue = node.Attributes[DefaultDirectionName].Value.Trim();
-      Direction rhDirection = Direction.None;
+      String stringValue = node.Attributes[DefaultDirectionName].Value.Trim();
+      Direction direction = Direction.None;
       Int32 n = AllDirections.Length;
       Boolean found = false;
 
       for (Int32 index = 0; index < n; index++) {
-        if (rhStringValue.Equals(AllDirections[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
-          rhDirection = AllDirections[index];
+        if (stringValue.Equals(AllDirections[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
+          direction = AllDirections[index];
           found = true;
           break;
         }
       }
       AssertHelper.Assert(found);
-      return rhDirection;
+      return direction;
     }
 
     /// <summary>
@@ -177,16 +177,16 @@ namespace MisaRia.Games.ManicMiner {
     /// <param name="defaultValue">The default value.</param>
     /// <returns>The resulting <see cref="int"/>.</returns>
     public static Int32 GetIntFromNode(XmlNode node, String name, Int32 defaultValue) {
-      XmlAttribute x = node.Attributes[name];
-      Int32 rhValue = defaultValue;
+      XmlAttribute attribute = node.Attributes[name];
+      Int32 value = defaultValue;
 
-      if (x != null) {
-        String stringValue = x.Value.Trim();
+      if (attribute != null) {
+        String stringValue = attribute.Value.Trim();
         // A present but non-numeric or out-of-range attribute still throws from Int32.Parse; only
         // an absent attribute falls back to the default.
-        rhValue = Int32.Parse(stringValue);
+        value = Int32.Parse(stringValue);
       }
-      return rhValue;
+      return value;
     }
 
     /// <summary>
@@ -196,9 +196,9 @@ namespace MisaRia.Games.ManicMiner {
     /// <param name="name">The attribute name.</param>
     /// <returns>The resulting <see cref="int"/>.</returns>
     public static Int32 GetIntFromNode(XmlNode node, String name) {
-      // Unlike the overload with a default, a missing attribute throws here because x is null.
-      XmlAttribute x = node.Attributes[name];
-      String stringValue = x.Value.Trim();
+      // Unlike the overload with a default, a missing attribute throws here because it is null.
+      XmlAttribute attribute = node.Attributes[name];
+      String stringValue = attribute.Value.Trim();
       return Int32.Parse(stringValue);
     }
 
@@ -206,20 +206,20 @@ namespace MisaRia.Games.ManicMiner {
       Orientation[] AllOrientations = new Orientation[] {
         Orientation.None, Orientation.Horizontal, Orientation.Vertical
       };
-      String rhStringValue = node.Attributes[DefaultOrientationName].Value.Trim();
-      Orientation rhOrientation = Orientation.None;
+      String stringValue = node.Attributes[DefaultOrientationName].Value.Trim();
+      Orientation orientation = Orientation.None;
       Int32 n = AllOrientations.Length;
       Boolean found = false;
 
       for (Int32 index = 0; index < n; index++) {
-        if (rhStringValue.Equals(AllOrientations[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
-          rhOrientation = AllOrientations[index];
+        if (stringValue.Equals(AllOrientations[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
+          orientation = AllOrientations[index];
           found = true;
           break;
         }
       }
       AssertHelper.Assert(found);
-      return rhOrientation;
+      return orientation;
     }
 
     public static Speed GetSpeedFromNode(XmlNode node) {
@@ -228,20 +228,20 @@ namespace MisaRia.Games.ManicMiner {
       Speed[] AllSpeeds = new Speed[] {
         Speed.VerySlow, Speed.Slow, Speed.Normal, Speed.Fast, Speed.VeryFast
       };
-      String rhStringValue = node.Attributes[DefaultSpeedName].Value.Trim();
-      Speed rhSpeed = Speed.Normal;
+      String stringValue = node.Attributes[DefaultSpeedName].Value.Trim();
+      Speed speed = Speed.Normal;
       Int32 n = AllSpeeds.Length;
       Boolean found = false;
 
       for (Int32 index = 0; index < n; index++) {
-        if (rhStringValue.Equals(AllSpeeds[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
-          rhSpeed = AllSpeeds[index];
+        if (stringValue.Equals(AllSpeeds[index].ToString(), StringComparison.OrdinalIgnoreCase)) {
+          speed = AllSpeeds[index];
           found = true;
           break;
         }
       }
       AssertHelper.Assert(found);
-      return rhSpeed;
+      return speed;
     }
 
     /// <summary>
@@ -264,16 +264,16 @@ namespace MisaRia.Games.ManicMiner {
     public static String GetStringFromNode(XmlNode node, String name, String defaultString) {
       // An absent attribute yields the default, while a present but blank one yields an empty
       // string after trimming.
-      XmlAttribute x = node.Attributes[name];
-      String rhValue;
+      XmlAttribute attribute = node.Attributes[name];
+      String value;
 
-      if (x == null) {
-        rhValue = defaultString;
+      if (attribute == null) {
+        value = defaultString;
       }
       else {
-        rhValue = x.Value.Trim();
+        value = attribute.Value.Trim();
       }
-      return rhValue;
+      return value;
     }
 
     /// <summary>

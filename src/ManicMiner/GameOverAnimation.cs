@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace MisaRia.Games.ManicMiner {
   internal class GameOverAnimation : ScreenComponentBase, IGameOverAnimation {
     #region Constants
-    private const Double Animation2Interval = 3000.0;
+    private const Double GameOverTextInterval = 3000.0;
     private const Int32 ColumnFrameIndex = 0;
     private const Int32 BootFrameIndex = 1;
     private const Int32 LegFrameIndex = 2;
@@ -29,9 +29,9 @@ namespace MisaRia.Games.ManicMiner {
     private Vector2 _columnPosition;
     private Vector2 _bootPosition;
     private Vector2 _willyPosition;
-    private Boolean _animation1Completed;
-    private Boolean _animation2Completed;
-    private Double _animation1CompletedTime;
+    private Boolean _bootDropCompleted;
+    private Boolean _gameOverTextCompleted;
+    private Double _bootDropCompletedTime;
     #endregion
 
     #region Constructor
@@ -57,21 +57,21 @@ namespace MisaRia.Games.ManicMiner {
     #region Public properties
     public Boolean Completed {
       get {
-        return _animation1Completed && _animation2Completed;
+        return _bootDropCompleted && _gameOverTextCompleted;
       }
     }
     #endregion
 
     #region Public overridden methods
     public override void Draw(GameTime gameTime) {
-      DrawAnimation1(gameTime);
+      DrawBootDrop(gameTime);
 
-      if (_animation1Completed && !_animation2Completed) {
-        DrawAnimation2(gameTime);
+      if (_bootDropCompleted && !_gameOverTextCompleted) {
+        DrawGameOverText(gameTime);
       }
     }
 
-    private void DrawAnimation1(GameTime gameTime) {
+    private void DrawBootDrop(GameTime gameTime) {
       SpriteBatch spriteBatch = Screen.SpriteBatch;
 
       _willySheet.Draw(spriteBatch, WillyFrameIndex, _willyPosition);
@@ -85,7 +85,7 @@ namespace MisaRia.Games.ManicMiner {
       _gameOverSheet.Draw(spriteBatch, BootFrameIndex, _bootPosition);
     }
 
-    private void DrawAnimation2(GameTime gameTime) {
+    private void DrawGameOverText(GameTime gameTime) {
       //
       // Draws "Game   Over".
       //
@@ -102,16 +102,16 @@ namespace MisaRia.Games.ManicMiner {
 
       _bootPosition = _initialBootPosition;
       _willyPosition = _initialWillyPosition;
-      _animation1Completed = false;
-      _animation2Completed = false;
-      _animation1CompletedTime = 0.0;
+      _bootDropCompleted = false;
+      _gameOverTextCompleted = false;
+      _bootDropCompletedTime = 0.0;
     }
 
     public override void Update(GameTime gameTime) {
       if (IsFirstRunFrame) {
         _whistleEffect.Play();
       }
-      if (!_animation1Completed) {
+      if (!_bootDropCompleted) {
         if (IsKeyRunFrame(KeyFrame.Fast)) {
           // When the boot's lower edge reaches Willy he is pushed down with it each step.
           if (_bootPosition.Y + _gameOverSheet.FrameHeight >= _willyPosition.Y) {
@@ -128,15 +128,15 @@ namespace MisaRia.Games.ManicMiner {
           _bootPosition.Y += BootDY;
           // The drop ends exactly when the boot reaches Willy's starting row, so the offset
           // between the rows must be a multiple of BootDY or this never becomes true.
-          if ((_animation1Completed = (_bootPosition.Y == _initialWillyPosition.Y))) {
-            _animation1CompletedTime = FrameManager.RunTime;
+          if ((_bootDropCompleted = (_bootPosition.Y == _initialWillyPosition.Y))) {
+            _bootDropCompletedTime = FrameManager.RunTime;
           }
         }
       }
-      else if (!_animation2Completed) {
+      else if (!_gameOverTextCompleted) {
         // The text shows for three seconds after the drop ends, and Completed becomes true only
         // then.
-        _animation2Completed = FrameManager.HasRunTimeElapsed(_animation1CompletedTime, Animation2Interval);
+        _gameOverTextCompleted = FrameManager.HasRunTimeElapsed(_bootDropCompletedTime, GameOverTextInterval);
       }
     }
     #endregion

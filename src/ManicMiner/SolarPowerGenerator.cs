@@ -24,7 +24,7 @@ namespace MisaRia.Games.ManicMiner
         /// <summary>
         /// Air removed on each drawn frame in which the ray touches Willy.
         /// </summary>
-        private const int SolorRayDepletesAirBy = 4;
+        private const int SolarRayDepletesAirBy = 4;
         
         private IManicMinerGameManager _gameManager;
         private ISpriteSheet _solarRaySheet;
@@ -65,7 +65,7 @@ namespace MisaRia.Games.ManicMiner
 
             int adjust = 0;
 
-            bool guardianCollision = false;
+            bool willyHit = false;
             bool surfaced = false;
 
             // The loop ends only when the ray lands on a block that supports Willy; the layout
@@ -102,11 +102,11 @@ namespace MisaRia.Games.ManicMiner
                             {
                                 // Willy loses air at most once for each drawn frame, however many
                                 // ray steps overlap him.
-                                if (!guardianCollision && sprite is IWilly)
+                                if (!willyHit && sprite is IWilly)
                                 {
                                     _buzzEffect.Play();
-                                    _gameManager.DepleteAir(SolorRayDepletesAirBy);
-                                    guardianCollision = true;
+                                    _gameManager.DepleteAir(SolarRayDepletesAirBy);
+                                    willyHit = true;
                                 }
                             }
                         }

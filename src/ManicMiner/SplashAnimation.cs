@@ -82,12 +82,12 @@ namespace MisaRia.Games.ManicMiner
             // Only lines before _line are finished, and they stack down from the top in order.
             for (int i=0; i < _line; i++)
             {
-                string[] chars = Program[i];
+                string[] tokens = Program[i];
                 Vector2 position = new Vector2(0, _font.CharHeight * i);
 
-                for (int j = 0; j < chars.Length; j++)
+                for (int j = 0; j < tokens.Length; j++)
                 {
-                    position.X += _font.Draw(spriteBatch, chars[j], _topPosition + position, FontColor).X;
+                    position.X += _font.Draw(spriteBatch, tokens[j], _topPosition + position, FontColor).X;
                 }
             }
 

@@ -384,13 +384,13 @@ namespace MisaRia.Games.ManicMiner {
                     direction == Direction.Left ? Direction.Right :
                     Direction.Left;
 
-                int xOffset =
+                int frameIndexOffset =
                     direction == Direction.Left ?
                     MinLeftFrameIndex : -MinLeftFrameIndex;
 
                 // Willy changed direction
                 if (_facing == oppositeDirection) {
-                    FrameIndex += xOffset;
+                    FrameIndex += frameIndexOffset;
                     _facing = direction;
 
                     // The jump has no direction, so no horizontal movement will
@@ -511,8 +511,8 @@ namespace MisaRia.Games.ManicMiner {
                 for (int y = 0; y <= blockSize*rowMultiple; y += blockSize) {
                     // Moving right adds the offset twice, probing at the sprite's right edge one
                     // full block out. Moving left probes at the new left edge.
-                    int heightOffset = direction == Direction.Right ? xOffset : 0;
-                    Vector2 screenPosition = position + new Vector2(xOffset + heightOffset, y);
+                    int rightEdgeOffset = direction == Direction.Right ? xOffset : 0;
+                    Vector2 screenPosition = position + new Vector2(xOffset + rightEdgeOffset, y);
 
                     // Get the cavern block at his move boundary.
                     ICavernBlock cavernBlock = Cavern[screenPosition];
