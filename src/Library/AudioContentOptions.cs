@@ -2,7 +2,7 @@ namespace MisaRia.Games.Library {
     using System;
 
     /// <summary>
-    /// Enum for configuring AudioContent in SoundManager.
+    /// Enum for configuring AudioContent in AudioManager.
     /// </summary>
     /// <remarks>
     /// Used to tell <see cref="IAudioContent"/> to make use of repeat signposts (if available).

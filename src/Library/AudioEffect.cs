@@ -151,7 +151,7 @@ namespace MisaRia.Games.Library
         }
 
         /// <summary>
-        /// Gets or sets the volume of an instance clamped from <see cref="AudioContentBase.MinVolume" /> to <see cref="AudioContentBase.MaxVolume"/>.
+        /// Gets or sets the volume of an instance clamped from 0 to <see cref="AudioContentBase.FullVolume"/>.
         /// </summary>
         public override float Volume
         {

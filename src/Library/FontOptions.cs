@@ -2,7 +2,7 @@ namespace MisaRia.Games.Library {
     using System;
 
     /// <summary>
-    /// Enum for configuring Font in FontRepository.
+    /// Enum for configuring Font in ContentRepository.
     /// </summary>
     [Flags]
     public enum FontOptions {

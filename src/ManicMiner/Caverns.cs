@@ -48,7 +48,7 @@ namespace MisaRia.Games.ManicMiner
             }
         }
 
-        #region ICavern
+        #region ICaverns
 
         public ICavern this[int index]
         {

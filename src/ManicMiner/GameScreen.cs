@@ -109,7 +109,7 @@ namespace MisaRia.Games.ManicMiner
 
         #endregion
 
-        #region Institute
+        #region Clearing
 
         public override void ClearBorder()
         {
@@ -154,7 +154,7 @@ namespace MisaRia.Games.ManicMiner
 
         #endregion
 
-        #region ISimpleGameManager
+        #region IManicMinerGameManager
 
         public void DepleteAir(int units)
         {

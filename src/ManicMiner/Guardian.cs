@@ -46,7 +46,7 @@ namespace MisaRia.Games.ManicMiner
         }
     }
 
-    // SPRITE: Eugene, who bobs about the ceiling until the player
+    // Eugene, who bobs about the ceiling until the player
     // has collected all the keys, after which he guards the
     // exit portal.
     internal class Eugene : Guardian, IEugene
@@ -76,7 +76,7 @@ namespace MisaRia.Games.ManicMiner
         }
     }
 
-    // SPRITE: Kong Beast, who becomes harmless once he dies.
+    // Kong Beast, who becomes harmless once he dies.
     internal class KongBeast : Guardian, IKongBeast
     {
         private bool _harmless;

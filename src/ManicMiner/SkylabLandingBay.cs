@@ -6,7 +6,7 @@ using System.Xml;
 namespace MisaRia.Games.ManicMiner
 {
     /// <summary>
-    /// SkylabLandingBayCavern is a subclass of Cavern.
+    /// SkylabLandingBay is a subclass of Cavern.
     /// There are no changes to the base class behaviour here.
     /// </summary>
     class SkylabLandingBay : Cavern

@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace MisaRia.Games.ManicMiner
 {
-    // SPRITE: Switch, which tells its cavern when it is tripped.
+    // Switch, which tells its cavern when it is tripped.
     internal class Switch : CavernSpriteBase, ISwitch
     {
         private const int FrameIndexOff = 0;

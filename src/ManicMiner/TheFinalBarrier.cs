@@ -6,7 +6,7 @@ using System.Xml;
 namespace MisaRia.Games.ManicMiner
 {
     /// <summary>
-    /// TheFinalBarrierCavern is a subclass of Cavern.
+    /// TheFinalBarrier is a subclass of Cavern.
     /// It provides:
     /// - the wallpaper drawn behind the cavern.
     /// It overrides Cavern's behaviour as follows:
