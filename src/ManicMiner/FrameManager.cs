@@ -553,8 +553,7 @@ namespace MisaRia.Games.ManicMiner
             _gamePadState = GamePad.GetState(PlayerIndex.One);
 
             _lastKeyboardState = _keyboardState;
-            // This uses the XNA 3.1 per-player keyboard overload.
-            _keyboardState = Keyboard.GetState(PlayerIndex.One);
+            _keyboardState = Keyboard.GetState();
 
             // The rotation is captured once per frame so every direction query in a frame agrees.
             _effectiveRotation = ScreenManager.EffectiveRotation;
