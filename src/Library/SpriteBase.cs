@@ -268,12 +268,6 @@ namespace MisaRia.Games.Library
 
         public override string ToString()
         {
-            int x;
-            int y;
-
-            // The block coordinates computed here are not used in the returned text.
-            Screen.Manager.Translate(_position, out x, out y);
-
             return string.Format("XY {0:F1},{1:F1} / FR {2:D2}", _position.X, _position.Y, _frameIndex);
         }
 

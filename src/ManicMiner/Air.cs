@@ -45,7 +45,7 @@ namespace MisaRia.Games.ManicMiner {
     public Int32 Deplete(Int32 units) {
       // Clamping at zero keeps the bar width and tone pitch from going negative when more units
       // are taken than remain.
-      _timeRemaining = (Int32)MathHelper.Clamp(_timeRemaining - units, 0, Int32.MaxValue);
+      _timeRemaining = MathHelper.Clamp(_timeRemaining - units, 0, Int32.MaxValue);
 
       UpdateAudioEffect();
       

@@ -299,10 +299,8 @@ namespace MisaRia.Games.ManicMiner {
       try {
         value = Byte.Parse(stringValue);
       }
-      catch (Exception exception) {
-        // This call only references the caught exception so the variable is seen as used; every
-        // parse failure becomes a false return.
-        exception.ToString(); // FxCop
+      catch (Exception) {
+        // Every parse failure becomes a false return.
         value = 0;
         success = false;
       }
