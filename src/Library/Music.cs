@@ -73,8 +73,8 @@ namespace MisaRia.Games.Library
         public override void Stop()
         {
             // The stopped song stays the tracked one, as it stays the media player's active song,
-            // so the game's music can play again; a paused song is stopped too.
-            if (IsPlaying || IsPaused || IsStopped)
+            // so the game's music can play again; whether playing, paused or stopped, it is stopped.
+            if (IsGameMusicQueued)
             {
                 MediaPlayer.Stop();
             }
